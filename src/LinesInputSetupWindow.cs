@@ -1,0 +1,51 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LinesInputSetupWindow : MonoBehaviour
+{
+    [SerializeField]
+    private LinesInputSettings settings;
+    
+    [SerializeField]
+    private Scrollbar raduisSlider;
+    [SerializeField]
+    private Scrollbar xCenterSlider;
+    [SerializeField]
+    private Scrollbar yCenterSlider;
+    [SerializeField]
+    private Scrollbar xOffsetSlider;
+    [SerializeField]
+    private Scrollbar yOffsetSlider;
+    
+    private void OnEnable()
+    {
+        settings.onLoaded += GetSettingsFromLinesInputSettings;
+        // The grid stays unlocked only while this window is open, and changes apply at once.
+        settings._linesInput.Lock(false);
+        settings.updateWhenValuesChanges = true;
+    }
+
+    private void OnDisable()
+    {
+        settings.onLoaded -= GetSettingsFromLinesInputSettings;
+        settings._linesInput.Lock(true);
+        settings.updateWhenValuesChanges = false;
+    }
+
+
+    private void GetSettingsFromLinesInputSettings()
+    {
+        // Unsubscribes from onSetup, which this window never adds; the onLoaded hook stays until
+        // OnDisable.
+        settings.onSetup -= GetSettingsFromLinesInputSettings;
+        raduisSlider.value = settings.radius;
+        // The slider maps 0..max while SetCenterXLerp maps -max..max, so the same slider value
+        // means different centres in each direction.
+        xCenterSlider.value = Mathf.InverseLerp(0f, settings.xCenterMax, settings.centerX);
+        yCenterSlider.value = Mathf.InverseLerp(0f, settings.yCenterMax, settings.centerY);
+        xOffsetSlider.value = Mathf.InverseLerp(0f, settings.xOffsetMax, settings.xOffset);
+        yOffsetSlider.value = Mathf.InverseLerp(0f, settings.yOffsetMax, settings.yOffset);
+    }
+
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Has no members; nothing here uses it.
+/// </summary>
+public class UIAnimationPlayer {
+
+}

@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Keyframe animator that drives this element's local transform and Image color from currentUIClip,
+/// restarting the clip once frame reaches its length.
+/// </summary>
+public class UIAnimator : UIWindow {
+    public UIAnimation currentUIClip;
+    public List<UIAnimation> uiClipsSequence = new List<UIAnimation>();
+
+    private int _frame;
+    private int _lastFrame;
+    private float _frameCountDown;
+    private int _secondsCount;
+    private int _currentKeyFrame;
+
+    public int frame {
+        get {
+            return _frame;
+        }
+        set {
+            _frame = value;
+        }
+    }
+
+    protected override void Start () {
+        base.Start();
+    }
+
+    private void Update () {
+        if (currentUIClip == null) {
+            return;
+        }
+        // Whole seconds are counted separately and the fraction resets at 1, so the frame index is
+        // rebuilt from both each tick.
+        _frameCountDown += Time.deltaTime;
+        if (_frameCountDown >= 1f) {
+            _secondsCount++;
+            _frameCountDown = 0;
+        }
+        // With speed 30, second 0 gives 29 and second 1 gives 59, so the lerp below spans the
+        // frames reached by the end of the current second.
+        var frameToDivide = currentUIClip.speed * (_secondsCount + 1) - 1;
+        var _frame = (int) (Mathf.Lerp(0f, frameToDivide, _frameCountDown));
+        this.frame = _frame;
+        // Applies a keyframe that was skipped because frame jumped past it between two ticks.
+        if (_currentKeyFrame < currentUIClip.keyFrames.Count && currentUIClip.keyFrames [_currentKeyFrame] != null && currentUIClip.keyFrames [_currentKeyFrame].frame > _lastFrame && currentUIClip.keyFrames [_currentKeyFrame].frame < frame) {
+            SetFromClipFrame(currentUIClip.keyFrames[_currentKeyFrame]);
+            _currentKeyFrame++;
+        }
+        // An exact match on the current frame snaps to that key instead of interpolating.
+        if (currentUIClip.GetKey(frame) != null && _currentKeyFrame < currentUIClip.keyFrames.Count) {
+            SetFromClipFrame(currentUIClip.GetKey(frame));
+            _currentKeyFrame++;
+        } else if (frame > 0 && frame < currentUIClip.length) {
+            // Reads the key before _currentKeyFrame, so at least one key must already have been
+            // applied; the next index is clamped to the last key.
+            InterpolateFromClip(currentUIClip.keyFrames[_currentKeyFrame - 1], currentUIClip.keyFrames[_currentKeyFrame + 1 >= currentUIClip.keyFrames.Count ? currentUIClip.keyFrames.Count - 1 : _currentKeyFrame + 1], frame);
+        }
+        // Every counter resets together, so any mode restarts from frame 0.
+        if (frame >= currentUIClip.length) {
+            frame = 0;
+            _secondsCount = 0;
+            _currentKeyFrame = 0;
+            _frameCountDown = 0;
+        }
+        _lastFrame = frame;
+    }
+
+    /// <summary>
+    /// Requires an Image on this GameObject.
+    /// </summary>
+    private void SetFromClipFrame (AnimationKey key) {
+        transform.localPosition = key.position_key;
+        transform.localRotation = key.rotation_key;
+        transform.localScale =  key.scale_key;
+        GetComponent<Image>().color = key.color_key;
+    }
+
+    private void InterpolateFromClip(AnimationKey previosKey, AnimationKey nextKey, int f) {
+        float inverseLepr = Mathf.InverseLerp((float)previosKey.frame, (float)nextKey.frame, (float)f);
+        transform.localPosition = Vector3.Lerp(previosKey.position_key, nextKey.position_key, inverseLepr);
+        transform.localRotation = Quaternion.Slerp(previosKey.rotation_key, nextKey.rotation_key, inverseLepr);
+        transform.localScale =  Vector3.Lerp(previosKey.scale_key, nextKey.scale_key, inverseLepr);
+        GetComponent<Image>().color = Color.Lerp(previosKey.color_key, nextKey.color_key, inverseLepr);
+    }
+
+    /// <summary>
+    /// Restarts the clip from frame 0 on the next Update.
+    /// </summary>
+    public void ResetCountDown() {
+        frame = 0;
+        _secondsCount = 0;
+        _currentKeyFrame = 0;
+        _frameCountDown = 0;
+    }
+}
