@@ -20,7 +20,7 @@ public class AchievementsWindow : MonoBehaviour {
             // Condition is rechecked first so the lock sprite and the opened count read a current
             // achived flag.
             Achievements.achievements.all_achievements[i].CheckCondition();
-            achievements[i].SetImage(Achievements.achievements.all_achievements[i].img);
+            achievements[i].SetImage((Sprite)Achievements.achievements.all_achievements[i].img);
             achievements[i].title.text = Achievements.achievements.all_achievements[i].name;
             achievements[i].text.text = Achievements.achievements.all_achievements[i].achieveMessage;
             achievements[i].SetLockerImage(Achievements.achievements.all_achievements[i].achived ? unlockedAchievementSprite : lockedAchievementSprite);

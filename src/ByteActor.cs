@@ -33,6 +33,7 @@ public class ByteActor : MonoBehaviour {
     }
 
     public void GetToTarget (Transform target) {
+        StartCoroutine(_getToTarget(target));
     }
 
     IEnumerator _getToTarget ( Transform target ) {

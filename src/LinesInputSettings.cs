@@ -342,23 +342,19 @@ public class LinesInputSettings : MonoBehaviour
     public sealed class LinesInputSettingsInfo
 	{
         #region Serialized Fields
-		/// <summary>
-		/// XmlSerializer handles only public members, so these private fields keep their initial
-		/// values when read or written; only Radius is stored.
-		/// </summary>
 		[XmlAttribute("centerX")]
-		private float centerX;
+		public float centerX;
 		[XmlAttribute("centerY")]
-		private float centerY = 0.25f;
+		public float centerY = 0.25f;
 		[XmlAttribute("centerZ")]
-		private float centerZ = 5f;
+		public float centerZ = 5f;
 
         [XmlAttribute("offsetX")]
-		private float offsetX = 3.4f;
+		public float offsetX = 3.4f;
 		[XmlAttribute("offsetY")]
-		private float offsetY = 4f;
+		public float offsetY = 4f;
 		[XmlAttribute("offsetZ")]
-		private float offsetZ = 1.5f;
+		public float offsetZ = 1.5f;
 
 		[XmlAttribute("Radius")]
 		public float Radius = 0.5f;

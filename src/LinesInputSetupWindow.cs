@@ -1,4 +1,3 @@
-using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -40,10 +39,8 @@ public class LinesInputSetupWindow : MonoBehaviour
         // OnDisable.
         settings.onSetup -= GetSettingsFromLinesInputSettings;
         raduisSlider.value = settings.radius;
-        // The slider maps 0..max while SetCenterXLerp maps -max..max, so the same slider value
-        // means different centres in each direction.
-        xCenterSlider.value = Mathf.InverseLerp(0f, settings.xCenterMax, settings.centerX);
-        yCenterSlider.value = Mathf.InverseLerp(0f, settings.yCenterMax, settings.centerY);
+        xCenterSlider.value = Mathf.InverseLerp(-settings.xCenterMax, settings.xCenterMax, settings.centerX);
+        yCenterSlider.value = Mathf.InverseLerp(-settings.yCenterMax, settings.yCenterMax, settings.centerY);
         xOffsetSlider.value = Mathf.InverseLerp(0f, settings.xOffsetMax, settings.xOffset);
         yOffsetSlider.value = Mathf.InverseLerp(0f, settings.yOffsetMax, settings.yOffset);
     }

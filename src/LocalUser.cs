@@ -1,5 +1,4 @@
 using UnityEngine;
-using Reaktion;
 
 /// <summary>
 /// Save and Load are empty; the name is never stored.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EZAccelerometer;
 
 public class MapController : MonoBehaviour
 {

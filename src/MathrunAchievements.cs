@@ -64,7 +64,7 @@ public class MathrunAchievements:MonoBehaviour
         var popup = UIWindowsSystem.uiWindowsSystem.PopupBanner("AchievementBanner",
             string.Format((string)MultyLanguages.MultyLanguageSystem.GetLanguageItem("ach_achieved"), achivment.name)
             , 2f);
-        UIWindowsSystem.uiWindowsSystem.GetBanner("AchievementBanner").SetImage(achivment.img);
+        UIWindowsSystem.uiWindowsSystem.GetBanner("AchievementBanner").SetImage((Object)achivment.img);
 
         if (MathRunServer.server.IsLoggedIn())
         {

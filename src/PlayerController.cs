@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Player that dies on collision in classic mode and passes answer input to its InputLinesPanel.
+/// Player that dies on collision in normal mode and passes answer input to its InputLinesPanel.
 /// </summary>
 public class PlayerController : MonoBehaviour
 {
@@ -51,8 +51,8 @@ public class PlayerController : MonoBehaviour
 	
 	public virtual void Damage()
 	{
-		// Only classic mode can kill the player.
-		if (GamePlayDirector.gamePlayDirector.gameMode != GameMode.classic)
+		// Only normal mode can kill the player.
+		if (GamePlayDirector.gamePlayDirector.gameMode != GamePlayDirector.GameMode.normal)
 			return;
 		
 		m_alive = false;
@@ -71,7 +71,7 @@ public class PlayerController : MonoBehaviour
 			Damage();
 	}
 	
-	public void LockPanelInput(bool _lock)
+	public void LockPanelInput(bool _lock = true)
 	{
 		m_inputPanel.Lock(_lock);
 	}

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using OnBoardingUI;
 using UnityEngine;
 using Math.Equations;
 using System;
@@ -84,7 +83,7 @@ public class Tutorial : MonoBehaviour
     {
         // A new Timer instance is never already in the list, so Contains does not stop a second
         // slow-down timer from being queued.
-        speedTimer = new Timer(2, stop: SlowGameDown);
+        speedTimer = new Timer(2, SlowGameDown);
 
         if (!timers.Contains(speedTimer))
             timers.Add(speedTimer);

@@ -5,7 +5,7 @@ namespace UnityEngine {
         /// <summary>
         /// Matching uses Equals on elements, so a null element throws.
         /// </summary>
-        public static bool ExistsInArray<T>(T[] array, T obj) {
+        public static bool ExistsInArray<T>(this T[] array, T obj) {
             if (array == null)
                 return false;
             for (int i = 0; i < array.Length; i++)
@@ -18,7 +18,7 @@ namespace UnityEngine {
         /// Always returns a new array one element longer, and creates it when array is null. O(n)
         /// per call.
         /// </summary>
-        public static T[] AddToArray<T>(T[] array, T obj) {
+        public static T[] AddToArray<T>(this T[] array, T obj) {
             if (array == null) {
                 array = new T[] { obj };
                 return array;
@@ -33,7 +33,7 @@ namespace UnityEngine {
         /// <summary>
         /// When array is null, range itself is returned, not a copy.
         /// </summary>
-        public static T[] AddRangeToArray<T>(T[] array, T[] range) {
+        public static T[] AddRangeToArray<T>(this T[] array, T[] range) {
             if (array == null) {
                 array = range;
                 return array;
@@ -113,7 +113,7 @@ namespace UnityEngine {
         /// Fisher-Yates shuffle in place, so the argument is modified. It is also returned for
         /// chaining.
         /// </summary>
-        public static T[] Shuffle<T>(T[] array) {
+        public static T[] Shuffle<T>(this T[] array) {
             for (int t = 0; t < array.Length; t++) {
                 T tmp = array[t];
                 int r = Random.Range(t, array.Length);

@@ -59,17 +59,13 @@ namespace Math.Equations
             }
         }
 
-        /// <summary>
-        /// Int Random.Range excludes its upper bound, so Range(1, 2) always returns 1 and the
-        /// randomOperator branch always adds.
-        /// </summary>
         public static Equation GenerateThreeNumbersTest(bool randomOperator = false)
         {
             int firstNumber = UnityEngine.Random.Range(12, 200);
             // The second number falls between a third and nine tenths of the first; for 100 that
             // is 33 to 89.
             int secondNumber = UnityEngine.Random.Range(firstNumber / 3, firstNumber - firstNumber / 10);
-            int resultNumber = randomOperator ? (UnityEngine.Random.Range(1, 2) == 2 ? firstNumber - secondNumber : firstNumber + secondNumber) : firstNumber - secondNumber;
+            int resultNumber = randomOperator ? (UnityEngine.Random.Range(1, 3) == 2 ? firstNumber - secondNumber : firstNumber + secondNumber) : firstNumber - secondNumber;
             string equationLine = string.Format("{0} {1} ?", firstNumber, secondNumber);
             return new Equation(equationLine, resultNumber);
         }
@@ -85,8 +81,7 @@ namespace Math.Equations
 
         public static Equation GenerateThreeNumbersTwoLines()
         {
-            // Range(0, 1) always returns 0, so this always picks '-'.
-            char @operator = UnityEngine.Random.Range(0, 1) == 1 ? '+' : '-';
+            char @operator = UnityEngine.Random.Range(0, 2) == 1 ? '+' : '-';
             Equation eq1 = GenerateThreeNumbersTest(@operator);
 
             int answer = eq1.Answer;
@@ -102,9 +97,8 @@ namespace Math.Equations
         }
 
         /// <summary>
-        /// Range(0, 6) yields 0 to 5. Cases 1 to 5 map to specific tests, while 0 falls to the
-        /// default case; case 6 is never reached. After 50 draws in total, a used id is accepted
-        /// again.
+        /// Range(0, 7) yields 0 to 6. Cases 1 to 6 map to specific tests, while 0 falls to the
+        /// default case. After 50 draws in total, a used id is accepted again.
         /// </summary>
         private static int GetUnusedTest()
         {
@@ -121,7 +115,7 @@ namespace Math.Equations
             {
                 do
                 {
-                    value = UnityEngine.Random.Range(0, 6);
+                    value = UnityEngine.Random.Range(0, 7);
                     it++;
                 } while (usedTests.Contains(value) && it < maxIterations);
             } while (value >= 7 );
@@ -181,10 +175,11 @@ namespace Math.Equations
             int length = UnityEngine.Random.Range(5, 6);
             int start = UnityEngine.Random.Range(0, 100);
             int stepSize = UnityEngine.Random.Range(1, 5);
-            Equation gen = ProgressiveEquationPositive(length, UnityEngine.Random.Range(0, length - 1), start, stepSize);
-            // Hides the answer by text replacement, so every substring matching the answer's
-            // digits becomes "?".
-            return new Equation(gen.EquationLine.Replace(gen.Answer.ToString(), "?"), gen.Answer);
+            int answerIndex = UnityEngine.Random.Range(0, length - 1);
+            Equation gen = ProgressiveEquationPositive(length, answerIndex, start, stepSize);
+            string[] terms = gen.EquationLine.Split(' ');
+            terms[answerIndex] = "?";
+            return new Equation(string.Join(" ", terms), gen.Answer);
         }
 
         public static Equation ArithmeticPositive()
@@ -239,10 +234,9 @@ namespace Math.Equations
 
             string[] stringArr = eq.EquationLine.Split(' ');
 
-            // The first Range always returns 0, so this always takes Range(-1, -3). With a
-            // reversed range that draws from -2 to -1, so the altered term is one or two below its
-            // true value.
-            int randomPlace =  UnityEngine.Random.Range(0, 1) == 1 ?  UnityEngine.Random.Range(1, 3) :  UnityEngine.Random.Range(-1, -3);
+            // The altered term is one or two above its true value, or, from the reversed range
+            // Range(-1, -3) that draws from -2 to -1, one or two below it.
+            int randomPlace =  UnityEngine.Random.Range(0, 2) == 1 ?  UnityEngine.Random.Range(1, 3) :  UnityEngine.Random.Range(-1, -3);
 
             int newAnswer = eq.Answer + randomPlace;
 
@@ -285,8 +279,7 @@ namespace Math.Equations
 
         public static Equation FibonacciEquation()
         {
-            // Range(0, 1) is always 0, so the length is always 6.
-            int length = UnityEngine.Random.Range(0, 1) == 1 ? 8 : 6;
+            int length = UnityEngine.Random.Range(0, 2) == 1 ? 8 : 6;
             int answerPlace = UnityEngine.Mathf.FloorToInt(UnityEngine.Mathf.Lerp(0, length - 1, UnityEngine.Random.Range(0f, 1f)));
             
             int n1 = UnityEngine.Random.Range(3, 20);
@@ -336,8 +329,8 @@ namespace Math.Equations
                 nums[1] = UnityEngine.Random.Range(0, 9);
                 nums[2] = UnityEngine.Random.Range(0, 9);
             } while (nums[0] == nums[1] || nums[0] == nums[2] || nums[1] == nums[2]);
-            int randomX = UnityEngine.Random.Range(0, 2);
-            int randomY = UnityEngine.Random.Range(0, 1);
+            int randomX = UnityEngine.Random.Range(0, 3);
+            int randomY = UnityEngine.Random.Range(0, 2);
             Equation eq = SameNumbers($"{nums[0]}{nums[1]}{nums[2]}", new Vector2(randomX, randomY));
             // Flattens the grid and shuffles the tokens. The trailing space on each row adds empty
             // tokens that are shuffled in too.
