@@ -61,7 +61,7 @@ public class MathrunAchievements:MonoBehaviour
 
     private void onAchivmentAchived(Achievement achivment, string payload)
     {
-        var popup = UIWindowsSystem.uiWindowsSystem.PopupBanner("AchievementBanner",
+        UIWindowsSystem.uiWindowsSystem.PopupBanner("AchievementBanner",
             string.Format((string)MultyLanguages.MultyLanguageSystem.GetLanguageItem("ach_achieved"), achivment.name)
             , 2f);
         UIWindowsSystem.uiWindowsSystem.GetBanner("AchievementBanner").SetImage((Object)achivment.img);

@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class UIWindowsSystem : MonoBehaviour {
     public static UIWindowsSystem uiWindowsSystem;
+    public string centerBanner = "CenterBanner", bottomBanner = "BottomBanner", topBanner = "TopBanner", emptyPanel = "EmptyPanel", centerMessageWindow = "CenterMessageWindow";
     /// <summary>
     /// Only one window is tracked at a time: closing any focused window clears focus even if
     /// another stays open.
@@ -97,7 +98,7 @@ public class UIWindowsSystem : MonoBehaviour {
     /// <summary>
     /// Each overload sets one option, then falls through to a simpler one.
     /// </summary>
-    public void PopupBanner (string name, string message, Vector2 size, bool closeByUser = false, float duration = 0) {
+    public void PopupBanner (string name, string message, Vector2 size, bool closeByUser, float duration = 0) {
         var banner = GetBanner (name);
         banner.closeByUser = closeByUser;
         PopupBanner (name, message, size, duration);

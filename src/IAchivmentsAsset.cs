@@ -1,0 +1,7 @@
+/// <summary>
+/// The list of achievements that Achievements.Init takes.
+/// </summary>
+public interface IAchivmentsAsset
+{
+	Achievement [] GetAchivments();
+}

@@ -1,0 +1,3 @@
+public interface IAlpha {
+    void SetAlpha (float alpha);
+}

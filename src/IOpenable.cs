@@ -1,0 +1,4 @@
+public interface IOpenable {
+    void Open ();
+    void Close ();
+}

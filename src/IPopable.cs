@@ -1,0 +1,4 @@
+public interface IPopable {
+    void Popup (float duration = 0);
+    void Popdown ();
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface IPositionable {
+    void SetPosition (Vector3 position);
+}

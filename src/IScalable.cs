@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IScalable {
+    void SetScale (Vector2 scale);
+    void SetSize (Vector2 size);
+}

@@ -1,0 +1,4 @@
+public interface ITextable {
+    void SetText (string message);
+    void Clear ();
+}

@@ -1,0 +1,129 @@
+// Stand-in for the game server's client, written from MathRunServer: MathRunService, which hands
+// every request to the in-memory server (MathRunServiceHost) instead of a machine, and its event
+// args. The Async forms answer at once, raising their Completed event with the same answer and the
+// caller's user state.
+using System;
+using System.ComponentModel;
+
+namespace MathRunServerReference
+{
+    public class authenticateUserCompletedEventArgs : AsyncCompletedEventArgs
+    {
+        private ResponseStatus _result;
+
+        public authenticateUserCompletedEventArgs(ResponseStatus result, object userState)
+            : base(null, false, userState)
+        {
+            _result = result;
+        }
+
+        public ResponseStatus Result { get { return _result; } }
+    }
+
+    public class processTOPCompletedEventArgs : AsyncCompletedEventArgs
+    {
+        private TOPResponse _result;
+
+        public processTOPCompletedEventArgs(TOPResponse result, object userState)
+            : base(null, false, userState)
+        {
+            _result = result;
+        }
+
+        public TOPResponse Result { get { return _result; } }
+    }
+
+    public class processItemCompletedEventArgs : AsyncCompletedEventArgs
+    {
+        private ResponseStatus _result;
+
+        public processItemCompletedEventArgs(ResponseStatus result, object userState)
+            : base(null, false, userState)
+        {
+            _result = result;
+        }
+
+        public ResponseStatus Result { get { return _result; } }
+    }
+
+    public class processAchievementCompletedEventArgs : AsyncCompletedEventArgs
+    {
+        private ResponseStatus _result;
+
+        public processAchievementCompletedEventArgs(ResponseStatus result, object userState)
+            : base(null, false, userState)
+        {
+            _result = result;
+        }
+
+        public ResponseStatus Result { get { return _result; } }
+    }
+
+    public class MathRunService
+    {
+        public event EventHandler<authenticateUserCompletedEventArgs> authenticateUserCompleted = delegate { };
+        public event EventHandler<processTOPCompletedEventArgs> processTOPCompleted = delegate { };
+        public event EventHandler<processItemCompletedEventArgs> processItemCompleted = delegate { };
+        public event EventHandler<processAchievementCompletedEventArgs> processAchievementCompleted = delegate { };
+
+        public ResponseStatus registerNewUser(NewUserInfo info)
+        {
+            return MathRunServiceHost.Register(info);
+        }
+
+        public ResponseStatus authenticateUser(AuthenticationInfo info)
+        {
+            return MathRunServiceHost.Authenticate(info);
+        }
+
+        public void authenticateUserAsync(AuthenticationInfo info)
+        {
+            authenticateUserCompleted(this, new authenticateUserCompletedEventArgs(authenticateUser(info), null));
+        }
+
+        public TOPResponse processTOP(TOPRequest request)
+        {
+            return MathRunServiceHost.ProcessTOP(request);
+        }
+
+        public void processTOPAsync(TOPRequest request)
+        {
+            processTOPCompleted(this, new processTOPCompletedEventArgs(processTOP(request), null));
+        }
+
+        public ResponseStatus processItem(ItemRequest request)
+        {
+            return MathRunServiceHost.ProcessItem(request);
+        }
+
+        public void processItemAsync(ItemRequest request)
+        {
+            processItemAsync(request, null);
+        }
+
+        public void processItemAsync(ItemRequest request, object userState)
+        {
+            processItemCompleted(this, new processItemCompletedEventArgs(processItem(request), userState));
+        }
+
+        public ResponseStatus processAchievement(AchievementRequest request)
+        {
+            return MathRunServiceHost.ProcessAchievement(request);
+        }
+
+        public void processAchievementAsync(AchievementRequest request)
+        {
+            processAchievementAsync(request, null);
+        }
+
+        public void processAchievementAsync(AchievementRequest request, object userState)
+        {
+            processAchievementCompleted(this, new processAchievementCompletedEventArgs(processAchievement(request), userState));
+        }
+
+        public NewsItem[] getNews(NewsRequest request)
+        {
+            return MathRunServiceHost.GetNews(request);
+        }
+    }
+}

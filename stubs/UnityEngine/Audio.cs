@@ -1,0 +1,58 @@
+// Stand-in for the engine: audio parts that keep their state; nothing sounds.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        /// <summary>Length in seconds, set by the scene.</summary>
+        public float length { get; set; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        bool playing;
+        bool paused;
+
+        public AudioClip clip { get; set; }
+        public float pitch { get; set; } = 1f;
+
+        /// <summary>True from Play until Pause; UnPause plays on.</summary>
+        public bool isPlaying { get { return playing && !paused; } }
+
+        public void Play()
+        {
+            playing = true;
+            paused = false;
+        }
+
+        public void Pause() { paused = true; }
+
+        public void UnPause() { paused = false; }
+
+        public void PlayOneShot(AudioClip clip) { }
+    }
+}
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixer : Object
+    {
+        [System.NonSerialized]
+        Dictionary<string, float> parameters;
+
+        /// <summary>Sets an exposed parameter; any name is taken as exposed.</summary>
+        public bool SetFloat(string name, float value)
+        {
+            (parameters ?? (parameters = new Dictionary<string, float>()))[name] = value;
+            return true;
+        }
+
+        /// <summary>False and 0 for a parameter never set.</summary>
+        public bool GetFloat(string name, out float value)
+        {
+            value = 0f;
+            return parameters != null && parameters.TryGetValue(name, out value);
+        }
+    }
+}
