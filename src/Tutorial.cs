@@ -423,8 +423,8 @@ public class Tutorial : MonoBehaviour
         stepOne();
     }
     /// <summary>
-    /// Restores default speed 2 s after a right answer. The step only advances while the input mode
-    /// is Manual at that moment.
+    /// Restores default speed 2 s after a right answer. The step advances on the player's answers,
+    /// not on the demo's forced one (given while the input mode is Manual).
     /// </summary>
     void OnRightAnswer()
     {
@@ -434,7 +434,7 @@ public class Tutorial : MonoBehaviour
 
         UIWindowsSystem.uiWindowsSystem.PopupBanner(UIWindowsSystem.uiWindowsSystem.topBanner, MultyLanguageSystem.GetLanguageItem("tutorial_13"), 0);
 
-        if (InputController.inputMode == InputController.InputModes.Manual)
+        if (InputController.inputMode != InputController.InputModes.Manual)
         {
             if (tutorialStep > 0 && tutorialStep < 9)
             {
