@@ -12,6 +12,8 @@ public class KeypadPanel : InputPanel
 
 	[SerializeField]
 	private Transform m_anchor;
+	[SerializeField]
+	private Text m_entryText;
 
     protected virtual void Start()
 	{
@@ -42,6 +44,9 @@ public class KeypadPanel : InputPanel
             transform.position = m_anchor.position;
             transform.rotation = m_anchor.rotation;
         }
+        // The typed number shows in the entry text, as the lines panel shows its own.
+        if (m_entryText != null)
+            m_entryText.text = m_text;
     }
 
     private void _onEnter()

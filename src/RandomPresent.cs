@@ -103,17 +103,8 @@ public class RandomPresent : MonoBehaviour
             StoreEvents.OnGoodBalanceChanged += onGavePresent;
             StoreEvents.OnCurrencyBalanceChanged += onGavePresent;
             int amount = _presents[randomIndex].GetRandomAmount();
+            // A skill's count in SkillsManager follows the balance change that this raises.
             StoreInventory.GiveItem(_presents[randomIndex].itemId, amount);
-
-            // Skill items also raise the count kept by SkillsManager, not only the store balance.
-            if (_presents[randomIndex].itemId == MathRunStoreAsset.FREEZE_SKILL.ItemId)
-            {
-                  SkillsManager.manager.GetSkill("Freeze").Add(amount);
-            }
-            else if (_presents[randomIndex].itemId == MathRunStoreAsset.SKIP_SKILL.ItemId)
-            {
-                  SkillsManager.manager.GetSkill("Skip").Add(amount);
-            }
             _unlockPresentTime = DateTime.Now.AddMinutes(waitMinutes);
             SaveTimer();
       }

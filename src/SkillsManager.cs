@@ -113,12 +113,12 @@ public class SkillsManager : MonoBehaviour, IBindable
 	 */ 
     void SaveSkills()
     {
-        // Pushes local counts into the store; a balance change event then calls UpdateSkills,
-        // which reads the same values back.
-        List<string> keys = new List<string>(_skillsStorage.Keys);
-        foreach (string key in keys)
+        // Pushes local counts into the store. Each write's balance event calls UpdateSkills, which
+        // reads every skill back from the store, so all counts are taken before the first write.
+        Dictionary<string, int> amounts = _skillsStorage.Values.ToDictionary(skill => skill.GetItemId(), skill => skill.amount);
+        foreach (KeyValuePair<string, int> amount in amounts)
         {
-            StoreInfo.GetItemByItemId(_skillsStorage[key].GetItemId()).ResetBalance((_skillsStorage[key].amount));
+            StoreInfo.GetItemByItemId(amount.Key).ResetBalance(amount.Value);
         }
     }
 

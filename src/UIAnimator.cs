@@ -55,9 +55,9 @@ public class UIAnimator : UIWindow {
             SetFromClipFrame(currentUIClip.GetKey(frame));
             _currentKeyFrame++;
         } else if (frame > 0 && frame < currentUIClip.length) {
-            // Reads the key before _currentKeyFrame, so at least one key must already have been
-            // applied; the next index is clamped to the last key.
-            InterpolateFromClip(currentUIClip.keyFrames[_currentKeyFrame - 1], currentUIClip.keyFrames[_currentKeyFrame + 1 >= currentUIClip.keyFrames.Count ? currentUIClip.keyFrames.Count - 1 : _currentKeyFrame + 1], frame);
+            // From the last key applied (so at least one must have been) to the next one, the
+            // index clamped to the last key.
+            InterpolateFromClip(currentUIClip.keyFrames[_currentKeyFrame - 1], currentUIClip.keyFrames[_currentKeyFrame >= currentUIClip.keyFrames.Count ? currentUIClip.keyFrames.Count - 1 : _currentKeyFrame], frame);
         }
         // Every counter resets together, so any mode restarts from frame 0.
         if (frame >= currentUIClip.length) {

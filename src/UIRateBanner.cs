@@ -50,9 +50,9 @@ public class UIRateBanner : UIBanner {
     }
 
     /// <summary>
-    /// Later only silences the prompt for this session. On quit it turns back into yes.
+    /// Later only silences the prompt for this session. At the next start it turns back into yes.
     /// </summary>
-    void OnApplicationQuit() {
+    void Awake() {
         if (canPopupState == CanBePopup.later) {
             canPopupState = CanBePopup.yes;
         }

@@ -31,11 +31,28 @@ namespace Example
             return _screen.TryGetValue(name, out text) ? text : null;
         }
 
-        /// <summary>A new play session on a fresh device: scene 0 runs its splash clip until scene 1 is
-        /// loaded and started.</summary>
-        public List<string> Start(int? seed = null)
+        /// <summary>A new play session on a fresh device set to that language: scene 0 runs its splash
+        /// clip until scene 1 is loaded and started.</summary>
+        public List<string> Start(int? seed = null, SystemLanguage language = SystemLanguage.English)
         {
             EngineHost.Reset(typeof(GamePlayDirector).Assembly, typeof(Soomla.Store.SoomlaStore).Assembly);
+            EngineHost.SystemLanguage = language;
+            return Begin(seed);
+        }
+
+        /// <summary>The player leaves and starts the game again on the same device: what the game saved
+        /// (PlayerPrefs, files) and the device's language are kept, all else starts anew.</summary>
+        public List<string> Restart(int? seed = null)
+        {
+            SystemLanguage language = EngineHost.SystemLanguage;
+            EngineHost.Quit();
+            EngineHost.Restart(typeof(GamePlayDirector).Assembly, typeof(Soomla.Store.SoomlaStore).Assembly);
+            EngineHost.SystemLanguage = language;
+            return Begin(seed);
+        }
+
+        List<string> Begin(int? seed)
+        {
             if (seed.HasValue)
                 UnityEngine.Random.InitState(seed.Value);
             EngineHost.RegisterScene(0, Scene0.Build);
@@ -53,7 +70,7 @@ namespace Example
             return Done();
         }
 
-        /// <summary>One typed command: tap NAME, draw 2 5 8, slide NAME 0.5, key escape, wait SECONDS, quit.</summary>
+        /// <summary>One typed command: tap NAME, draw 2 5 8, slide NAME 0.5, key escape, wait SECONDS, quit, restart.</summary>
         public List<string> Run(string line)
         {
             string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
@@ -70,12 +87,13 @@ namespace Example
                     case "slide": return Slide(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
                     case "wait": return Wait(float.Parse(rest, CultureInfo.InvariantCulture));
                     case "quit": return Quit();
+                    case "restart": return Restart();
                 }
             }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
             {
             }
-            return new List<string> { "? commands: tap NAME, draw DOTS (1 to 9), slide NAME 0..1, key escape, wait SECONDS, quit" };
+            return new List<string> { "? commands: tap NAME, draw DOTS (1 to 9), slide NAME 0..1, key escape, wait SECONDS, quit, restart" };
         }
 
         /// <summary>Clicks the active, interactable button of that name (the topmost, made last, when
@@ -193,6 +211,8 @@ namespace Example
         List<string> Done()
         {
             List<string> lines = _changes.Select(c => c.ToString()).ToList();
+            lines.AddRange(EngineHost.PlayedSounds.Select(s => "sound " + s));
+            EngineHost.PlayedSounds.Clear();
             if (EngineHost.QuitRequested)
                 lines.Add("quit");
             _changes.Clear();

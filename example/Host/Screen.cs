@@ -1,7 +1,8 @@
 // What the screen shows, read from the scene: the menu animator's state, each open window with its
 // message, every button that can be tapped ([name]), every other active text, each slider's value,
 // each image's picture (its sprite's name) and each outline's colour, all but what a transparent
-// canvas group hides; texts are named parent/name. Changes between two readings become output
+// canvas group hides; texts are named parent/name; and the clip each audible audio source plays
+// ("name plays"). Changes between two readings become output
 // lines: "+ name: text" appeared, "~ name: text" changed, "- name" hidden.
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +34,7 @@ namespace Example
                 Scrollbar slider = go.GetComponent<Scrollbar>();
                 Image image = go.GetComponent<Image>();
                 Outline outline = go.GetComponent<Outline>();
+                AudioSource audio = go.GetComponent<AudioSource>();
                 if (button != null && button.enabled && button.interactable)
                     screen["[" + go.name + "]"] = string.Empty;
                 if (text != null && text.enabled && !messages.Contains(text) && !string.IsNullOrEmpty(text.text))
@@ -43,6 +45,8 @@ namespace Example
                     screen[Label(screen, go)] = image.sprite.name;
                 if (outline != null)
                     screen[Label(screen, go) + " outline"] = "#" + Hex(outline.effectColor.r) + Hex(outline.effectColor.g) + Hex(outline.effectColor.b);
+                if (audio != null && audio.enabled && audio.isPlaying && audio.clip != null && EngineHost.Audible(audio))
+                    screen[go.name + " plays"] = audio.clip.name;
             }
             return screen;
         }

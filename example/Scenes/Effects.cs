@@ -1,6 +1,6 @@
 // Scene 1, effects: the light boxes of the rooms lighting the player, the rooms' random wall colours
 // and swinging door lights, the player's colour on death, the main camera following (and tilting
-// with the device), the pointer's trails, particles and sound, the byte flying to the exit on a right
+// with the device), the pointer's trails, particles and sound, the byte shown at the exit on a right
 // answer, the animated logo and swinging present, the blinking play glow, the credits switch, the
 // store's grid scaling, the login field's caret and the input grid's line builder.
 using GAF.Core;
@@ -26,7 +26,8 @@ namespace Example
             MeshRenderer renderer = body.AddComponent<MeshRenderer>();
             renderer.sharedMaterial = new Material { name = "Body" };
             body.Add<LightBoxEmittor>("renderer", renderer);
-            Player.GetComponent<PlayerController>().onPlayerDeath.AddPersistentCall(body.Add<DynamicMaterial>("parameter", "_Color"), "SetColor", new Color(1f, 0f, 0f, 1f));
+            // The light boxes tint the body's _Color (a property block, over the material); death lights it red.
+            Player.GetComponent<PlayerController>().onPlayerDeath.AddPersistentCall(body.Add<DynamicMaterial>("parameter", "_EmissionColor"), "SetColor", new Color(1f, 0f, 0f, 1f));
             Player.Add<BoundsChecker>();
 
             GameObject view = Obj("MainCamera", null, new Vector3(0, 3, -6));
@@ -74,17 +75,22 @@ namespace Example
             StoreScreen.gameObject.AddComponent<GridLayoutGroup>();
             StoreScreen.gameObject.Add<GridLayoutScaler>("_minScale", new Vector3(0.8f, 0.8f, 1f), "_maxScale", Vector3.one, "_auto", true);
 
+            // The login field's caret, as the engine's InputField makes it.
             GameObject field = Ui("LoginField", LoginScreen);
             field.AddComponent<InputField>();
             Ui("LoginField Input Caret", field.transform).AddComponent<CanvasRenderer>();
             field.Add<SetInputFieldTexture>();
         }
 
-        /// <summary>A light box in the room, its walls' colour drawn at random each time it is used and
-        /// its door's light swinging.</summary>
+        /// <summary>A light box filling the room (its box 4 wide and high, the room's length long: the
+        /// bounds hold twice that, their extents give the size), full within 3 of its centre and fading
+        /// to black at the box's corners; the walls' colour drawn at random each time the room is used
+        /// and its door's light swinging.</summary>
         static void RoomEffects(Block room)
         {
-            Obj("Light", room.transform, new Vector3(0, 2, 5)).Add<LightBox>("m_range", 5f, "m_lightColor", new Color(0.6f, 0.8f, 1f, 1f));
+            float length = room.transform.FindChild("Exit").localPosition.z;
+            Obj("Light", room.transform, new Vector3(0, 2, length / 2)).Add<LightBox>("m_range", 3f, "m_lightColor", new Color(0.6f, 0.8f, 1f, 1f),
+                "m_bounds", new Bounds(Vector3.zero, new Vector3(8, 8, 2 * length)));
             room.transform.FindChild("Walls").gameObject.Add<MaterialRandomizer>("parameter", "_Color", "_minBrightness", 0.5f, "_maxBrightness", 1.5f);
             foreach (Door door in room.GetComponentsInChildren<Door>(true))
             {

@@ -14,15 +14,18 @@ namespace Example
     {
         static void BuildSettings()
         {
+            // Each source plays through its group's mixer; the controller sets the mixer's "Volume".
             GameObject music = Obj("Music");
-            music.AddComponent<AudioSource>();
-            music.Add<MusicController>("mixer", new AudioMixer { name = "Music" }, "trackList", new[]
+            AudioMixer musicMixer = new AudioMixer { name = "Music" };
+            music.AddComponent<AudioSource>().outputAudioMixerGroup = new AudioMixerGroup { name = "Music", audioMixer = musicMixer };
+            music.Add<MusicController>("mixer", musicMixer, "trackList", new[]
             {
                 new AudioClip { name = "Track1", length = 120f }, new AudioClip { name = "Track2", length = 95f }, new AudioClip { name = "Track3", length = 140f },
             });
             GameObject sfx = Obj("SFX");
-            sfx.AddComponent<AudioSource>();
-            sfx.Add<SFXController>("mixer", new AudioMixer { name = "SFX" }, "_audioClips", new object[]
+            AudioMixer sfxMixer = new AudioMixer { name = "SFX" };
+            sfx.AddComponent<AudioSource>().outputAudioMixerGroup = new AudioMixerGroup { name = "SFX", audioMixer = sfxMixer };
+            sfx.Add<SFXController>("mixer", sfxMixer, "_audioClips", new object[]
             {
                 new object[] { "_name", "click", "_clip", new AudioClip { name = "click", length = 0.1f } },
             });

@@ -28,7 +28,7 @@ namespace Example
                 Label("Energy", screen).gameObject.Add<EnergyPointsText>("_text", "_POINTS/_MAX");
                 GameObject bar = Ui("EnergyBar", screen);
                 GameObject unlimited = Ui("Unlimited", bar.transform);
-                unlimited.AddComponent<Image>();
+                unlimited.AddComponent<Image>().sprite = new Sprite { name = "Infinity" };
                 bar.Add<EnergyBar>("m_Bar", Ui("Fill", bar.transform).transform, "infinity_holder", unlimited);
             }
 

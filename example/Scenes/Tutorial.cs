@@ -14,18 +14,19 @@ namespace Example
             Obj("Tutorial").Add<Tutorial>();
             Button("Tutorial", SettingsScreen, Menu, "ForcePlayTutorial");
 
-            // Practice: an equation to answer, the answer field, right and wrong marks, and a keypad.
-            GameObject field = Ui("AnswerField", PracticeScreen);
-            field.AddComponent<InputField>();
+            // Practice: opening it or NewEquation gives an equation; the keypad's typed number shows in
+            // the answer text the practice checks, and its Enter submits it; right and wrong marks.
+            Text answer = Label("Answer", PracticeScreen);
             MathGameTest practice = PracticeScreen.gameObject.Add<MathGameTest>("equationText", Label("Equation", PracticeScreen),
-                "answerText", Label("Text", field.transform), "rightAnswer", Mark("Right"), "wrongAnswer", Mark("Wrong"));
+                "answerText", answer, "rightAnswer", Mark("Right"), "wrongAnswer", Mark("Wrong"));
+            MainMenuScreen.FindChild("Practice").GetComponent<Button>().onClick.AddPersistentCall(practice, "GenerateEquation");
             Button("NewEquation", PracticeScreen, practice, "GenerateEquation");
-            Button("Check", PracticeScreen, practice, "TryAnswer");
             GameObject keypad = Ui("Keypad", PracticeScreen);
             Button[] keys = new Button[10];
             for (int i = 0; i < keys.Length; i++)
                 keys[i] = Button("Key" + i, keypad.transform);
-            keypad.Add<KeypadPanel>("key_buttons", keys, "eraseButton", Button("Erase", keypad.transform), "enterButton", Button("Enter", keypad.transform));
+            keypad.Add<KeypadPanel>("key_buttons", keys, "eraseButton", Button("Erase", keypad.transform),
+                "enterButton", Button("Enter", keypad.transform, practice, "TryAnswer"), "m_entryText", answer);
         }
 
         static Image Mark(string name)

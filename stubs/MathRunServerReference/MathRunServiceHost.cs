@@ -1,6 +1,6 @@
 // Stand-in for the game server itself, behind MathRunService: accounts, best scores, item balances
 // and achievements kept in memory and worked out from the requests. Logins and passwords arrive
-// encrypted and are compared as they come; nothing decrypts them.
+// encrypted and are compared as they come (but for the empty password); nothing decrypts them.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -97,8 +97,12 @@ namespace MathRunServerReference
             return values.TryGetValue(key, out stored) ? stored : -1;
         }
 
+        // A social account has an empty password, which some requests send encrypted: both are the
+        // empty password, as they are to a server that decrypts.
         private static Account Find(string login, string password)
         {
+            if (password == ThirdParties.BasicEncryptor.Encrypt(string.Empty, true))
+                password = string.Empty;
             return _accounts.FirstOrDefault(a => a.login == login && a.password == password);
         }
 

@@ -88,18 +88,20 @@ namespace UnityEngine
                 handler(condition, stackTrace, type);
         }
 
-        internal static void Reset()
+        /// <summary>keepData: the persistent data folder stays (the same device).</summary>
+        internal static void Reset(bool keepData)
         {
             logMessageReceived = null;
             s_Version = "1.0";
             s_SystemLanguage = SystemLanguage.English;
             s_InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            if (s_PersistentDataPath == null || s_PersistentDataPath == DefaultDataPath)
+            if (!keepData && (s_PersistentDataPath == null || s_PersistentDataPath == DefaultDataPath))
             {
                 if (Directory.Exists(DefaultDataPath))
                     Directory.Delete(DefaultDataPath, true);
             }
-            s_PersistentDataPath = null;
+            if (!keepData)
+                s_PersistentDataPath = null;
             s_QuitRequested = false;
             s_OpenedUrls.Clear();
             s_PendingLevel = -1;

@@ -1,4 +1,4 @@
-// Stand-in for the engine: audio parts that keep their state; nothing sounds.
+// Stand-in for the engine: audio parts that keep their state; nothing sounds (the one-shots that would be heard are named for the host).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,10 +11,13 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
+        internal static List<string> s_OneShots = new List<string>();
+
         bool playing;
         bool paused;
 
         public AudioClip clip { get; set; }
+        public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
         public float pitch { get; set; } = 1f;
 
         /// <summary>True from Play until Pause; UnPause plays on.</summary>
@@ -30,12 +33,32 @@ namespace UnityEngine
 
         public void UnPause() { paused = false; }
 
-        public void PlayOneShot(AudioClip clip) { }
+        /// <summary>Heard when its clip's name is recorded for the host (EngineHost.PlayedSounds).</summary>
+        public void PlayOneShot(AudioClip clip)
+        {
+            if (clip != null && Audible)
+                s_OneShots.Add(clip.name);
+        }
+
+        /// <summary>Not while its mixer holds "Volume", its one group's level, at -80 dB (silence) or below.</summary>
+        internal bool Audible
+        {
+            get
+            {
+                float level;
+                return outputAudioMixerGroup == null || !outputAudioMixerGroup.audioMixer.GetFloat("Volume", out level) || level > -80f;
+            }
+        }
     }
 }
 
 namespace UnityEngine.Audio
 {
+    public class AudioMixerGroup : Object
+    {
+        public AudioMixer audioMixer { get; set; }
+    }
+
     public class AudioMixer : Object
     {
         [System.NonSerialized]

@@ -23,6 +23,9 @@
 //                                to default with their type initializers run again. The engine's own
 //                                types reset themselves; the rest of this assembly's UnityEngine*
 //                                types are re-initialised the same way.
+//   Restart(gameAssemblies)      as Reset, but the device keeps what was saved (PlayerPrefs, the persistent
+//                                data folder): the game started again.
+//   PlayedSounds, Audible(source) the one-shot clips that sounded; whether a source's mixer lets it be heard.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -198,6 +201,16 @@ namespace UnityEngine
             get { return Application.s_OpenedUrls; }
         }
 
+        public static IList<string> PlayedSounds
+        {
+            get { return AudioSource.s_OneShots; }
+        }
+
+        public static bool Audible(AudioSource source)
+        {
+            return source.Audible;
+        }
+
         /// <summary>Exceptions that scripts threw in messages, coroutines and invokes (the engine logs and goes on).</summary>
         public static IList<Exception> Exceptions
         {
@@ -212,6 +225,16 @@ namespace UnityEngine
 
         public static void Reset(params Assembly[] gameAssemblies)
         {
+            Reset(false, gameAssemblies);
+        }
+
+        public static void Restart(params Assembly[] gameAssemblies)
+        {
+            Reset(true, gameAssemblies);
+        }
+
+        static void Reset(bool keepSaved, Assembly[] gameAssemblies)
+        {
             foreach (Object o in Object.s_All)
                 o.m_Destroyed = true;
             Object.s_All.Clear();
@@ -219,12 +242,13 @@ namespace UnityEngine
             Lifecycle.Reset();
             Coroutine.s_Running.Clear();
             Physics.s_Contacts.Clear();
-            PlayerPrefs.s_Values.Clear();
+            if (!keepSaved)
+                PlayerPrefs.s_Values.Clear();
             Resources.s_Loaded.Clear();
             Time.Reset();
             Input.Reset();
             SetScreenSize(720, 1280);
-            Application.Reset();
+            Application.Reset(keepSaved);
             s_CurrentScene = -1;
 
             Assembly engine = typeof(Object).Assembly;

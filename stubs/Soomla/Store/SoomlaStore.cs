@@ -1,6 +1,6 @@
 // Stand-in for the store package's store, catalogue, inventory and events, written from the
-// scripts that call them. Balances are kept in memory by item id and every change raises its
-// balance event; there is no billing service, so restoring transactions restores nothing.
+// scripts that call them. Balances are kept on the device (PlayerPrefs) by item id and every
+// change raises its balance event; there is no billing service, so restoring transactions restores nothing.
 using System;
 using System.Collections.Generic;
 
@@ -81,13 +81,9 @@ namespace Soomla.Store
 
     public static class StoreInventory
     {
-        private static Dictionary<string, int> _balances = new Dictionary<string, int>();
-
         public static int GetItemBalance(string itemId)
         {
-            int balance;
-            _balances.TryGetValue(itemId, out balance);
-            return balance;
+            return UnityEngine.PlayerPrefs.GetInt("soomla_balance_" + itemId);
         }
 
         public static void GiveItem(string itemId, int amount)
@@ -105,7 +101,7 @@ namespace Soomla.Store
         internal static void SetBalance(VirtualItem item, int balance)
         {
             int old = GetItemBalance(item.ItemId);
-            _balances[item.ItemId] = balance;
+            UnityEngine.PlayerPrefs.SetInt("soomla_balance_" + item.ItemId, balance);
             item.RaiseBalanceChanged(balance, balance - old);
         }
     }

@@ -51,5 +51,26 @@ namespace MathRun.Tests
             Do("key escape", "tap Yes", "tap CenterBanner");
             WaitUntil(() => Game.Shown("BottomBanner") == null);
         }
+
+        /// <summary>Runs on room by room from the one the player is in, answering each room's equation
+        /// and turning forward in turn rooms, until the player is in a room that is reached; that room.</summary>
+        protected Block PlayUntil(Func<Block, bool> reached)
+        {
+            BlocksController blocks = BlocksController.blocksController;
+            for (Block last = null; ; )
+            {
+                WaitUntil(() => blocks.PlayerBlock != last);
+                last = blocks.PlayerBlock;
+                if (reached(last))
+                    return last;
+                if (last is TurnBlock)
+                {
+                    WaitUntil(() => Game.Shown("[Forward]") != null);
+                    Do("tap Forward");
+                }
+                else if (!(last is SpeedTubeBlock))
+                    Type(GamePlayDirector.gamePlayDirector.equation.Answer);
+            }
+        }
     }
 }

@@ -1,0 +1,99 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace MathRun.Tests.Jobs
+{
+    public class J27_Effects : JobTest
+    {
+        static GameObject Find(string name)
+        {
+            return EngineHost.SceneObjects().First(go => go.name == name);
+        }
+
+        /// <summary>Degrees turned from one angle to another, -180 to 180.</summary>
+        static float Turn(float from, float to)
+        {
+            return ((to - from) % 360f + 540f) % 360f - 180f;
+        }
+
+        [Fact]
+        public void EffectsFollowTimeTiltScreenTapsAndTheRun()
+        {
+            // The start room's light box tints the body standing 1 from its centre: one light, half its colour.
+            MaterialPropertyBlock tint = new MaterialPropertyBlock();
+            Find("Body").GetComponent<Renderer>().GetPropertyBlock(tint);
+            Assert.Equal(0f, Vector4.Distance(new Vector4(0.3f, 0.4f, 0.5f, 1f), tint.GetVector("_Color")), 3);
+
+            // The logo grows to its middle key (1.1) step by step; the present swings to -10 and,
+            // balanced at 0.5, back to 5; the play glow blinks on for 0.5 s after 2 s off.
+            Transform logo = Find("Logo").transform, present = Find("Present").transform;
+            GameObject glow = Find("PlayGlow");
+            float beforePeak = 1f, minSwing = 0f, maxSwing = 0f;
+            int peak = -1, glowOn = 0, glowFrames = 0;
+            for (int frame = 0; frame < 90; frame++)
+            {
+                Game.Wait(Example.Game.FrameTime);
+                if (peak < 0 && logo.localScale.x > 1.099f)
+                    peak = frame;
+                else if (peak < 0)
+                    beforePeak = logo.localScale.x;
+                float swing = Turn(0f, present.localEulerAngles.z);
+                minSwing = System.Math.Min(minSwing, swing);
+                maxSwing = System.Math.Max(maxSwing, swing);
+                if (glow.activeSelf && glowFrames++ == 0)
+                    glowOn = frame;
+            }
+            Assert.InRange(beforePeak, 1.09f, 1.099f);
+            Assert.Equal(-10f, minSwing, 1);
+            Assert.Equal(5f, maxSwing, 1);
+            Assert.InRange(glowOn * Example.Game.FrameTime, 1.9f, 2.1f);
+            Assert.InRange(glowFrames * Example.Game.FrameTime, 0.45f, 0.6f);
+
+            // The camera's tilt turns with the device: 10 degrees a frame (less the back force) tilted
+            // right, none at half tilt.
+            Transform tilt = Find("Tilt").transform;
+            foreach (var (x, turn) in new[] { (1f, 10f * (1f - Example.Game.FrameTime)), (0.5f, 0f) })
+            {
+                EngineHost.Acceleration = new Vector3(x, 0f, -Mathf.Sqrt(1f - x * x));
+                Game.Wait(Example.Game.FrameTime);
+                float before = tilt.localEulerAngles.z;
+                Game.Wait(Example.Game.FrameTime);
+                Assert.Equal(turn, Turn(before, tilt.localEulerAngles.z), 2);
+            }
+
+            // The credits switch shows and hides its panel; the login field's caret is moved once
+            // shown; a screen taller than 9:16 (9:20) scales the store down (0.8 at 0.3, 1 at 0.5625).
+            Do("tap Settings", "tap Credits");
+            Assert.Equal("Math Run", Game.Shown("CreditsPanel/Text"));
+            Do("tap Credits");
+            Assert.Null(Game.Shown("CreditsPanel/Text"));
+            Do("tap Back", "tap Login", "wait 0.1");
+            Assert.Equal(new Vector3(15f, 20f, 0f), Find("LoginField Input Caret").transform.localPosition);
+            EngineHost.SetScreenSize(720, 1600);
+            Do("tap Back", "tap Store");
+            Assert.Equal(0.8f + 0.2f * (0.45f - 0.3f) / (0.5625f - 0.3f), Find("StoreScreen").transform.localScale.x, 3);
+            Do("tap Back");
+
+            // A right answer shows the byte at the room's exit until its clip ends; the stroke's trail
+            // fades a second after the finger is lifted.
+            PlayAndSkipTutorial();
+            WaitUntil(() => Game.Shown("BottomBanner") != null);
+            Transform exit = BlocksController.blocksController.PlayerBlock.GetComponent<VertexSnap>().GetSnapWithPoint();
+            Type(GamePlayDirector.gamePlayDirector.equation.Answer);
+            GameObject byteClip = Find("ByteClip");
+            TrailRenderer trail = Find("Trail").GetComponent<TrailRenderer>();
+            Assert.True(byteClip.activeInHierarchy);
+            Assert.True(trail.enabled);
+            Assert.InRange(Vector3.Distance(byteClip.transform.position, exit.position), 0f, 1f);
+            Do("wait 1.1");
+            Assert.False(byteClip.activeInHierarchy);
+            Assert.False(trail.enabled);
+
+            // The input grid's lines: 16 quads of LineBuilder. Death lights the body red.
+            Assert.Equal(64, Find("InputGrid").GetComponent<MeshFilter>().mesh.vertices.Length);
+            WaitUntil(() => Menu == "GameOver");
+            Assert.Equal(new Color(1f, 0f, 0f, 1f), Find("Body").GetComponent<MeshRenderer>().material.GetColor("_EmissionColor"));
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using MathRunServerReference;
+using Soomla.Store;
+using ThirdParties;
+using UnityEngine;
+using Xunit;
+
+namespace MathRun.Tests.Rules
+{
+    /// <summary>The account codes and the sync of items and achievements, through the scene's MathRunServer.</summary>
+    public class AccountRules : JobTest
+    {
+        string _failed;
+
+        public AccountRules()
+        {
+            ServerEvents.OnRegisterFailed += m => _failed = m;
+            ServerEvents.OnLoginFailed += m => _failed = m;
+        }
+
+        static MathRunServer Server
+        {
+            get { return MathRunServer.server; }
+        }
+
+        [Fact]
+        public void NewLoginRegistersTakenLoginAndWrongPasswordAreRefusedAndTheSavedUserLogsInAgain()
+        {
+            Assert.Equal(0, Server.TryRegister("ann", "Ann", "pw"));
+            Do("wait 0.1");
+            Assert.True(Server.IsLoggedIn());
+            Assert.Equal("Hello, Ann!", Game.Shown("TopBanner"));
+
+            Assert.Equal(1, Server.TryRegister("ann", "Bob", "pw2"));
+            Assert.Equal("This login is already taken", _failed);
+            Assert.Equal("Ann", Server.user.name);
+
+            Server.LogOut();
+            Assert.Equal(1, Server.TryLogin("ann", "pw2"));
+            Assert.Equal("Wrong login or password", _failed);
+            Assert.False(Server.IsLoggedIn());
+            Assert.Null(MathRunLocalUser.LoadSaved());
+
+            // Logging in asynchronously answers a frame later.
+            _failed = null;
+            Server.TryLoginAsync("ann", "pw2");
+            Assert.Null(_failed);
+            Do("wait 0.1");
+            Assert.Equal("Wrong login or password", _failed);
+            Server.TryLoginAsync("ann", "pw");
+            Do("wait 0.1");
+            Assert.True(Server.IsLoggedIn());
+
+            // The next server started logs the saved user in again.
+            Object.Destroy(Server.gameObject);
+            new GameObject("MathRunServer").AddComponent<MathRunServer>();
+            Do("wait 0.1");
+            Assert.True(Server.IsLoggedIn());
+            Assert.Equal("Ann", Server.user.name);
+        }
+
+        [Fact]
+        public void ItemsAndAchievementsGoUpOnRegisteringAndComeBackOnLoginWhatTheServerLacksIsCleared()
+        {
+            string freeze = MathRunStoreAsset.FREEZE_SKILL.ItemId, energy = MathRunStoreAsset.FULL_ENERGY.ItemId;
+            StoreInventory.GiveItem(freeze, 3);
+            MathrunAchivmentsAsset.first_present.Achive();
+            Server.TryRegister("ann", "Ann", "pw");
+            Assert.Equal(8, Server.GetItemBalance(freeze));
+            Assert.Equal(100, Server.GetItemBalance(MathRunStoreAsset.BYTES_CURRENCY.ItemId));
+            // Full energy is left out of the sync.
+            Assert.Equal(1, StoreInventory.GetItemBalance(energy));
+            Assert.Equal(0, Server.GetItemBalance(energy));
+            Assert.True(Server.GetAchievement("first_present"));
+            Assert.False(Server.GetAchievement("score_50"));
+
+            // Logged out, the device is back to the defaults, no achievement open.
+            Do("tap Logout");
+            Assert.Equal(5, StoreInventory.GetItemBalance(freeze));
+            Assert.False(MathrunAchivmentsAsset.first_present.achived);
+
+            // One earned now is unknown to the account: logging in clears it and brings back the rest.
+            MathrunAchivmentsAsset.score_50.Achive();
+            Server.Login("ann", "pw");
+            Do("wait 0.1");
+            Assert.Equal(8, StoreInventory.GetItemBalance(freeze));
+            Assert.True(MathrunAchivmentsAsset.first_present.achived);
+            Assert.False(MathrunAchivmentsAsset.score_50.achived);
+
+            // An account made elsewhere holds no balances: they read as none.
+            new MathRunService().registerNewUser(new NewUserInfo { login = BasicEncryptor.Encrypt("bob", true), name = "Bob", password = BasicEncryptor.Encrypt("pw", true) });
+            Server.LogOut();
+            Server.Login("bob", "pw");
+            Assert.True(Server.IsLoggedIn());
+            Assert.Equal(0, StoreInventory.GetItemBalance(freeze));
+            Assert.Equal(0, StoreInventory.GetItemBalance(MathRunStoreAsset.BYTES_CURRENCY.ItemId));
+        }
+    }
+}

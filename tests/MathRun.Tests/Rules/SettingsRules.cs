@@ -1,0 +1,37 @@
+using System.Linq;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace MathRun.Tests.Rules
+{
+    public class SettingsRules
+    {
+        [Theory]
+        [InlineData(19f, PlatformDependecy.GraphicsQuality.High)]
+        [InlineData(21f, PlatformDependecy.GraphicsQuality.VeryHigh)]
+        public void ThreeSamplesSummingUnderSixtyFpsLowerTheLevelOneStep(float fps, PlatformDependecy.GraphicsQuality level)
+        {
+            RulesKit.Fresh();
+            PlatformDependecy platform = new GameObject("PlatformDependecy").AddComponent<PlatformDependecy>();
+            // Samples at 10, 13 and 16 s; the next three end at 25 s.
+            for (int frame = 0; frame < 17f * fps; frame++)
+                EngineHost.Step(1f / fps);
+            Assert.Equal(level, platform.Quality);
+        }
+
+        [Fact]
+        public void TheRateBannerAsksOnlyAfterMoreThanFourGames()
+        {
+            Game game = new Game();
+            game.Start(1);
+            MenuController_alt menu = EngineHost.SceneObjects().Select(go => go.GetComponent<MenuController_alt>()).Single(m => m != null);
+            Build.Set(GamePlayDirector.gamePlayDirector, "_playedGamesTotal", 4);
+            menu.ToMenu();
+            Assert.Null(game.Run("wait 1").FirstOrDefault(line => line.Contains("RateUsBanner")));
+            Build.Set(GamePlayDirector.gamePlayDirector, "_playedGamesTotal", 5);
+            menu.ToMenu();
+            Assert.Contains("+ RateUsBanner: " + MultyLanguages.MultyLanguageSystem.GetLanguageItem("rateUs").text, game.Run("wait 1"));
+        }
+    }
+}
