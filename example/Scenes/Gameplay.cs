@@ -11,7 +11,7 @@ namespace Example
 {
     static partial class Scene1
     {
-        const float RoomLength = 10f, LongRoomLength = 14f;
+        const float RoomLength = 20f, LongRoomLength = 28f;
 
         static GameObject Player;
         static InputLinesPanel Grid;

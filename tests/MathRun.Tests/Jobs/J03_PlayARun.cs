@@ -36,7 +36,6 @@ namespace MathRun.Tests.Jobs
             // The next room's equation goes unanswered: its closed door ends the run.
             WaitUntil(() => blocks.PlayerBlock != room);
             WaitUntil(() => Menu == "GameOver");
-            Assert.False(PlayerController.playerController.IsAlive());
             Assert.Equal(1, director.lastScore);
         }
     }

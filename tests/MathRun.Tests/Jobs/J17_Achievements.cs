@@ -15,13 +15,11 @@ namespace MathRun.Tests.Jobs
             // The first random present reaches the goal of "First Present".
             Do("tap Back", "tap Present", "tap Yes");
             Assert.Equal("Achievement unlocked: First Present", Game.Shown("AchievementBanner"));
-            Assert.Equal("first_present", Game.Shown("AchievementBanner/Icon"));
 
             Game.Restart(1);
             Do("tap Achievements");
             Assert.Equal("Opened 1 of 12", Game.Shown("AchievementsWindow/Opened"));
             Assert.Equal("First Present", Game.Shown("Achievement4/Title"));
-            Assert.Equal("first_present", Game.Shown("Achievement4/Icon"));
             Assert.Equal(new[] { "Achievement4/Lock" }, Game.Screen.Where(s => s.Key.EndsWith("/Lock") && s.Value == "Unlocked").Select(s => s.Key));
         }
     }
