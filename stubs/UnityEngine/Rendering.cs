@@ -95,7 +95,6 @@ namespace UnityEngine
 
         public static void EnableKeyword(string keyword) { keywords.Add(keyword); }
         public static void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-        public static bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
     }
 
     public static class QualitySettings
