@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using MultyLanguages;
 using Soomla.Store;
 using UnityEngine;
 using Xunit;
@@ -9,11 +8,6 @@ namespace MathRun.Tests.Jobs
 {
     public class J09_Energy : JobTest
     {
-        static string Text(string id, params object[] args)
-        {
-            return string.Format(MultyLanguageSystem.GetLanguageItem(id).text, args);
-        }
-
         /// <summary>The shown energy bar's fill (0 to 1).</summary>
         static float Bar()
         {

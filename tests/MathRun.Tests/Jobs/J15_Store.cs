@@ -1,4 +1,3 @@
-using MultyLanguages;
 using Soomla.Store;
 using Xunit;
 
@@ -6,11 +5,6 @@ namespace MathRun.Tests.Jobs
 {
     public class J15_Store : JobTest
     {
-        static string Text(string id, params object[] args)
-        {
-            return string.Format(MultyLanguageSystem.GetLanguageItem(id).text, args);
-        }
-
         [Fact]
         public void CryptsBuySkillsTheMarketAnswersUnpaidOwnedItemsAreNotBoughtAgainAndRestoreReports()
         {

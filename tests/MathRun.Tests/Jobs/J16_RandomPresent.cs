@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using MultyLanguages;
 using Soomla.Store;
 using Xunit;
 
@@ -7,11 +6,6 @@ namespace MathRun.Tests.Jobs
 {
     public class J16_RandomPresent : JobTest
     {
-        static string Text(string id, params object[] args)
-        {
-            return string.Format(MultyLanguageSystem.GetLanguageItem(id).text, args);
-        }
-
         [Fact]
         public void AfterAnAdARandomItemIsGivenAndTheHalfHourWaitIsShown()
         {

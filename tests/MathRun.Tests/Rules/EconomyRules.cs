@@ -1,21 +1,16 @@
 using System;
 using System.Text.RegularExpressions;
 using Example;
-using MultyLanguages;
 using Soomla.Store;
 using UnityEngine;
 using Xunit;
+using static MathRun.Tests.JobTest;
 
 namespace MathRun.Tests.Rules
 {
     public class EconomyRules
     {
         readonly Game _game = new Game();
-
-        static string Text(string id, params object[] args)
-        {
-            return string.Format(MultyLanguageSystem.GetLanguageItem(id).text, args);
-        }
 
         static int Balance(VirtualItem item)
         {

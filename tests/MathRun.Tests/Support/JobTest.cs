@@ -20,6 +20,12 @@ namespace MathRun.Tests
             Game.Start(seed: 1);
         }
 
+        /// <summary>A text of the language file in the current language, filled in.</summary>
+        protected internal static string Text(string id, params object[] args)
+        {
+            return string.Format(MultyLanguages.MultyLanguageSystem.GetLanguageItem(id).text, args);
+        }
+
         /// <summary>Runs the commands in turn; all the lines they printed.</summary>
         protected List<string> Do(params string[] commands)
         {
