@@ -7,56 +7,38 @@ using System.ComponentModel;
 
 namespace MathRunServerReference
 {
-    public class authenticateUserCompletedEventArgs : AsyncCompletedEventArgs
+    // The Completed event args of the calls: the answer and the caller's user state.
+    public class CompletedEventArgs<T> : AsyncCompletedEventArgs
     {
-        private ResponseStatus _result;
+        private T _result;
 
-        public authenticateUserCompletedEventArgs(ResponseStatus result, object userState)
+        public CompletedEventArgs(T result, object userState)
             : base(null, false, userState)
         {
             _result = result;
         }
 
-        public ResponseStatus Result { get { return _result; } }
+        public T Result { get { return _result; } }
     }
 
-    public class processTOPCompletedEventArgs : AsyncCompletedEventArgs
+    public class authenticateUserCompletedEventArgs : CompletedEventArgs<ResponseStatus>
     {
-        private TOPResponse _result;
-
-        public processTOPCompletedEventArgs(TOPResponse result, object userState)
-            : base(null, false, userState)
-        {
-            _result = result;
-        }
-
-        public TOPResponse Result { get { return _result; } }
+        public authenticateUserCompletedEventArgs(ResponseStatus result, object userState) : base(result, userState) { }
     }
 
-    public class processItemCompletedEventArgs : AsyncCompletedEventArgs
+    public class processTOPCompletedEventArgs : CompletedEventArgs<TOPResponse>
     {
-        private ResponseStatus _result;
-
-        public processItemCompletedEventArgs(ResponseStatus result, object userState)
-            : base(null, false, userState)
-        {
-            _result = result;
-        }
-
-        public ResponseStatus Result { get { return _result; } }
+        public processTOPCompletedEventArgs(TOPResponse result, object userState) : base(result, userState) { }
     }
 
-    public class processAchievementCompletedEventArgs : AsyncCompletedEventArgs
+    public class processItemCompletedEventArgs : CompletedEventArgs<ResponseStatus>
     {
-        private ResponseStatus _result;
+        public processItemCompletedEventArgs(ResponseStatus result, object userState) : base(result, userState) { }
+    }
 
-        public processAchievementCompletedEventArgs(ResponseStatus result, object userState)
-            : base(null, false, userState)
-        {
-            _result = result;
-        }
-
-        public ResponseStatus Result { get { return _result; } }
+    public class processAchievementCompletedEventArgs : CompletedEventArgs<ResponseStatus>
+    {
+        public processAchievementCompletedEventArgs(ResponseStatus result, object userState) : base(result, userState) { }
     }
 
     public class MathRunService
