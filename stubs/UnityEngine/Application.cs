@@ -42,7 +42,7 @@ namespace UnityEngine
             get { return s_InternetReachability; }
         }
 
-        /// <summary>The folder the host set; by default a folder of its own under the temp folder.</summary>
+        /// <summary>A folder of its own under the temp folder.</summary>
         public static string persistentDataPath
         {
             get

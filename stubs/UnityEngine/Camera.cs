@@ -1,15 +1,13 @@
 // Stand-in for the engine: a camera that only maps points. The mapping is orthographic: the screen
-// shows 2 * orthographicSize world units from bottom to top, centred on the camera's position, laid
+// shows 10 world units from bottom to top, centred on the camera's position, laid
 // along its right and up axes; a screen point's z is the distance along its forward axis.
 namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5f;
-
         float UnitsPerPixel
         {
-            get { return 2f * orthographicSize / Screen.height; }
+            get { return 10f / Screen.height; }
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)

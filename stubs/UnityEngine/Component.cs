@@ -155,7 +155,6 @@ namespace UnityEngine
         internal static List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         internal static List<MonoBehaviour> s_PendingStart = new List<MonoBehaviour>();
         internal static List<Invocation> s_Invokes = new List<Invocation>();
-        internal static List<Exception> s_Exceptions = new List<Exception>();
         static Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
 
         static MethodInfo Find(Type type, string message, Type argType)
@@ -200,7 +199,6 @@ namespace UnityEngine
 
         internal static void LogException(Exception e)
         {
-            s_Exceptions.Add(e);
             Debug.Write(LogType.Exception, e.ToString());
         }
 
@@ -340,7 +338,6 @@ namespace UnityEngine
             s_Behaviours.Clear();
             s_PendingStart.Clear();
             s_Invokes.Clear();
-            s_Exceptions.Clear();
         }
     }
 }

@@ -14,9 +14,9 @@
 //                                LateUpdate, end-of-frame coroutines, destroys, a requested scene load.
 //   SetMouse(position, pressed), PressKey(key) (down for one frame), Acceleration, SetScreenSize:
 //                                the input of the next frame (held until changed, but key presses).
-//   Version, SystemLanguage, InternetReachability, PersistentDataPath: what Application reports.
+//   Version, SystemLanguage, InternetReachability: what Application reports.
 //   Pause(paused), Quit()        OnApplicationPause / OnApplicationQuit to the scene's scripts.
-//   QuitRequested, OpenedUrls, CurrentScene, SceneObjects(), Exceptions (thrown by scripts, logged).
+//   QuitRequested, OpenedUrls, CurrentScene, SceneObjects().
 //   Reset(gameAssemblies)        a new play session: all objects gone, PlayerPrefs empty; time, input,
 //                                screen size and Application's values back to defaults; the scene registry
 //                                kept, and the static fields of every type of the given assemblies set
@@ -175,12 +175,6 @@ namespace UnityEngine
             set { Application.s_InternetReachability = value; }
         }
 
-        public static string PersistentDataPath
-        {
-            get { return Application.persistentDataPath; }
-            set { Application.s_PersistentDataPath = value; }
-        }
-
         public static void Pause(bool paused)
         {
             Lifecycle.Broadcast("OnApplicationPause", paused);
@@ -209,12 +203,6 @@ namespace UnityEngine
         public static bool Audible(AudioSource source)
         {
             return source.Audible;
-        }
-
-        /// <summary>Exceptions that scripts threw in messages, coroutines and invokes (the engine logs and goes on).</summary>
-        public static IList<Exception> Exceptions
-        {
-            get { return Lifecycle.s_Exceptions; }
         }
 
         /// <summary>Every object of the scene, active or not, in creation order (no assets).</summary>

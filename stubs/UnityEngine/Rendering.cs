@@ -104,8 +104,6 @@ namespace UnityEngine
 
         static int level = 3;
 
-        public static int GetQualityLevel() { return level; }
-
         /// <summary>Clamped to the levels there are.</summary>
         public static void SetQualityLevel(int index) { level = System.Math.Clamp(index, 0, names.Length - 1); }
     }

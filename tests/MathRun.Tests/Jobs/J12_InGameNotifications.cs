@@ -1,16 +1,10 @@
 using System.Linq;
-using MultyLanguages;
 using Xunit;
 
 namespace MathRun.Tests.Jobs
 {
     public class J12_InGameNotifications : JobTest
     {
-        static string Text(string id)
-        {
-            return MultyLanguageSystem.GetLanguageItem(id).text;
-        }
-
         [Fact]
         public void RightAnswersShowScoreAndQualityGamesShowTheTargetAndEveryOtherOneATip()
         {
@@ -26,14 +20,14 @@ namespace MathRun.Tests.Jobs
             // Game 1: a right answer shows the score and the quality level with the points added.
             WaitUntil(() => Game.Shown("BottomBanner") != null);
             Type(director.equation.Answer);
-            Assert.Equal(string.Format(Text("onScore_total"), 1), Game.Shown("TopBanner"));
+            Assert.Equal(Text("onScore_total", 1), Game.Shown("TopBanner"));
             Assert.Equal(Text("g_onScore" + ((int)director.lastScoreQualityLevel + 1)) + " +<b>1</b>", Game.Shown("RightUpSmallBanner"));
 
             // Game 2 shows the score to beat (the rival's plus one) and no tip.
             WaitUntil(() => Menu == "GameOver");
             Do("tap Restart");
             WaitUntil(() => Game.Shown("RightUpSmallBanner") != null);
-            Assert.Equal(string.Format(Text("targetScore"), 31), Game.Shown("RightUpSmallBanner"));
+            Assert.Equal(Text("targetScore", 31), Game.Shown("RightUpSmallBanner"));
             Do("wait 2");
             Assert.Null(Game.Shown("CenterBanner"));
 

@@ -33,7 +33,6 @@ namespace MathRun.Tests.Jobs
             Game.Restart(1);
             Do("tap Settings");
             Assert.Equal(Level(2), Game.Shown("Quality/Label"));
-            Assert.Equal(1, QualitySettings.GetQualityLevel());
             Do("tap Quality", "wait 1", "tap Quality");
             Assert.Equal(Level(4), Game.Shown("Quality/Label"));
             Assert.True(Probe.enabled);

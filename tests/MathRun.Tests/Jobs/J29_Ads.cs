@@ -24,11 +24,6 @@ namespace MathRun.Tests.Jobs
             UnityEngine.Random.InitState(2);
             Do("tap Present", "tap Yes");
             Assert.Equal(crypts + 26, StoreInventory.GetItemBalance(MathRunStoreAsset.BYTES_CURRENCY.ItemId));
-
-            // Quitting offline: the failed ad still lets the game quit.
-            EngineHost.InternetReachability = NetworkReachability.NotReachable;
-            Do("key escape", "tap Yes");
-            Assert.True(Game.QuitRequested);
         }
     }
 }

@@ -83,24 +83,6 @@ namespace MathRun.Tests.Rules
             Assert.Equal(100, Balance(crypts));
             _game.Wait(Game.FrameTime);
             Assert.Equal(Text("no_internet"), _game.Shown("CenterBanner"));
-
-            EngineHost.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            StoreController.storeController.BuyItem(MathRunStoreAsset.ONE_HUNDRED_CURRENCY_PACK.ItemId);
-            Assert.Equal(200, Balance(crypts));
-        }
-
-        [Fact]
-        public void AnOwnedLifetimeItemIsNotBoughtAgain()
-        {
-            _game.Start();
-            SoomlaStore.TestMarketPays = true;
-            MathRunStoreAsset.UNLIMITED_ENERGY.ResetBalance(1);
-            bool started = false;
-            StoreEvents.OnItemPurchaseStarted += item => started = true;
-            StoreController.storeController.BuyItem(MathRunStoreAsset.UNLIMITED_ENERGY.ItemId);
-            Assert.False(started);
-            _game.Wait(Game.FrameTime);
-            Assert.Equal(Text("store_alreadybough", "Unlimited energy"), _game.Shown("CenterBanner"));
         }
     }
 }

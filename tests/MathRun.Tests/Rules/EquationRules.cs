@@ -38,7 +38,7 @@ namespace MathRun.Tests.Rules
         }
 
         [Fact]
-        public void RecentAnswersAreAvoidedUntilNoneIsLeft()
+        public async Task RecentAnswersAreAvoidedUntilNoneIsLeft()
         {
             RulesKit.Fresh(3);
             // VeryEazy answers 2 to 8: each differs from the five before it.
@@ -47,13 +47,12 @@ namespace MathRun.Tests.Rules
                 Assert.DoesNotContain(answers[i], answers[System.Math.Max(0, i - 5)..i]);
 
             // Only 2 lies between 1 and 3, and it is now recent: after 100 tries the filter gives way.
-            Task<int> again = Task.Run(() =>
+            int again = await Task.Run(() =>
             {
                 EquatationsGeneratorExample.GenerateEazyEquation(3, 1, true, true, true);
                 return EquatationsGeneratorExample.GenerateEazyEquation(3, 1, true, true, true).Answer;
-            });
-            Assert.True(again.Wait(10000));
-            Assert.Equal(2, again.Result);
+            }).WaitAsync(TimeSpan.FromSeconds(10));
+            Assert.Equal(2, again);
         }
     }
 }

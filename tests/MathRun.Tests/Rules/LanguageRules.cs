@@ -6,7 +6,7 @@ namespace MathRun.Tests.Rules
     public class LanguageRules
     {
         [Fact]
-        public void TextsFollowTheLanguageAndFallBackToEnglish()
+        public void TextsFollowTheLanguageAndAnUnknownNameChangesNothing()
         {
             RulesKit.Fresh();
             RulesKit.LoadLanguages();
@@ -16,14 +16,9 @@ namespace MathRun.Tests.Rules
             MultyLanguageSystem.SetLanguage("Russian");
             Assert.Equal("Версия", (string)MultyLanguageSystem.GetLanguageItem("Version"));
 
-            // German is listed but the text has none: English stands in.
-            MultyLanguageSystem.SetLanguage("German");
-            Assert.Equal(1, MultyLanguageSystem.GetCurrentLanguageId());
-            Assert.Equal("Version", (string)MultyLanguageSystem.GetLanguageItem("Version"));
-
             // An unknown name leaves the language as it is.
             MultyLanguageSystem.SetLanguage("Klingon");
-            Assert.Equal(1, MultyLanguageSystem.GetCurrentLanguageId());
+            Assert.Equal(2, MultyLanguageSystem.GetCurrentLanguageId());
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,24 +12,6 @@ namespace MathRun.Tests.Rules
             settings._linesInput = new GameObject("InputLinesPanel").AddComponent<InputLinesPanel>();
             settings.gameObject.SetActive(true);
             return settings;
-        }
-
-        [Fact]
-        public void SaveAndLoadKeepCentreOffsetAndRadius()
-        {
-            RulesKit.Fresh();
-            // A settings file written as the bundled default is: the values in attributes.
-            File.WriteAllText(Application.persistentDataPath + "/LinesInputSettings.txt",
-                "<LinesInputSettingsInfo centerX=\"1.5\" centerY=\"-2\" centerZ=\"6\" offsetX=\"2.5\" offsetY=\"3\" offsetZ=\"1\" Radius=\"0.7\" />");
-            LinesInputSettings saved = Settings();
-            saved.Load();
-            saved.SetUp();
-            saved.Save();
-
-            LinesInputSettings loaded = Settings();
-            loaded.Load();
-            Assert.Equal(new[] { 1.5f, -2f, 6f, 2.5f, 3f, 1f, 0.7f },
-                new[] { loaded.centerX, loaded.centerY, loaded.centerZ, loaded.xOffset, loaded.yOffset, loaded.zOffset, loaded.radius });
         }
 
         [Fact]

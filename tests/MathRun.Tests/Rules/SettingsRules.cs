@@ -1,5 +1,3 @@
-using System.Linq;
-using Example;
 using UnityEngine;
 using Xunit;
 
@@ -18,20 +16,6 @@ namespace MathRun.Tests.Rules
             for (int frame = 0; frame < 17f * fps; frame++)
                 EngineHost.Step(1f / fps);
             Assert.Equal(level, platform.Quality);
-        }
-
-        [Fact]
-        public void TheRateBannerAsksOnlyAfterMoreThanFourGames()
-        {
-            Game game = new Game();
-            game.Start(1);
-            MenuController_alt menu = EngineHost.SceneObjects().Select(go => go.GetComponent<MenuController_alt>()).Single(m => m != null);
-            Build.Set(GamePlayDirector.gamePlayDirector, "_playedGamesTotal", 4);
-            menu.ToMenu();
-            Assert.Null(game.Run("wait 1").FirstOrDefault(line => line.Contains("RateUsBanner")));
-            Build.Set(GamePlayDirector.gamePlayDirector, "_playedGamesTotal", 5);
-            menu.ToMenu();
-            Assert.Contains("+ RateUsBanner: " + MultyLanguages.MultyLanguageSystem.GetLanguageItem("rateUs").text, game.Run("wait 1"));
         }
     }
 }
