@@ -87,7 +87,7 @@ public abstract class ItemsManager : MonoBehaviour, IBindable, IGettableProperti
         else StoreEvents.OnSoomlaStoreInitialized += onStoreInitialized;
     }
 
-    protected virtual void onStoreInitialized() { }
+    protected virtual void onStoreInitialized() { Load(); }
 
     public virtual void Load()
     {

@@ -30,9 +30,17 @@ namespace MathRun.Tests.Jobs
             Type(director.equation.Answer);
             Assert.Equal(score + 1, director.GetScore());
 
-            // With the other charges gone too, the next crash cannot be continued: the banner says so.
+            // On a later start the kept charges are offered and Continue spends one.
+            Game.Restart(seed: 1);
+            Do("tap Play");
             WaitUntil(() => Menu == "GameOver");
             Assert.Equal("4", Game.Shown("Continue/Charges"));
+            Do("tap Continue");
+            Assert.Equal("Continue", Menu);
+
+            // With the other charges gone too, the next crash cannot be continued: the banner says so.
+            WaitUntil(() => Menu == "GameOver");
+            Assert.Equal("3", Game.Shown("Continue/Charges"));
             StoreInfo.GetItemByItemId(MathRunStoreAsset.SINGLE_CHARGE_POINT.ItemId).ResetBalance(0);
             Do("tap Continue");
             Assert.Equal(MultyLanguageSystem.GetLanguageItem("revive_not_enough").text, Game.Shown("CenterBanner"));

@@ -23,6 +23,15 @@ namespace MathRun.Tests.Jobs
             Assert.Equal(before + added, BytesCurrencyManager.bytesManager.Amount);
             Do("wait 2");
             Assert.EndsWith("Crypts total: " + (before + added), Game.Shown("Stats/Crypts"));
+
+            // On a later start the next game's crypts are added to the kept total.
+            int kept = before + added;
+            Game.Restart(seed: 1);
+            Do("tap Play");
+            PlayUntil(b => GamePlayDirector.gamePlayDirector.GetScore() >= 1);
+            WaitUntil(() => Menu == "GameOver");
+            added = GamePlayDirector.gamePlayDirector.GetScore() + GamePlayDirector.gamePlayDirector.qualityScore;
+            Assert.Equal(kept + added, StoreInventory.GetItemBalance(crypts));
         }
     }
 }
