@@ -1,4 +1,5 @@
 using AppodealAds.Unity.Api;
+using Soomla.Store;
 using UnityEngine;
 
 /// <summary>
@@ -54,15 +55,21 @@ public class AppodealIterstitialAd
     {
         _interstitial.Shown += () => Debug.Log("Interstitial shown");
         _interstitial.Closed += () => _onIterstitialClosed();
-        _interstitial.FailedToLoad += message =>
+        _interstitial.FailedToLoad += (sender, args) =>
         {
-            Debug.Log("Interstitial failed to load: " + message);
+            Debug.Log("Interstitial failed to load: " + args.Message);
             _onIterstitialFailedToLoad();
         };
     }
 
+    /// <summary>
+    /// Once "No ads" is owned no ad is shown: the listeners hear it closed at once.
+    /// </summary>
     public void ShowAd()
     {
-        _interstitial.Show();
+        if (StoreInventory.GetItemBalance(MathRunStoreAsset.NO_ADS.ItemId) > 0)
+            _onIterstitialClosed();
+        else
+            _interstitial.Show();
     }
 }

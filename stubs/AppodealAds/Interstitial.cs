@@ -10,14 +10,14 @@ namespace AppodealAds.Unity.Api
     {
         public event Action Shown = delegate { };
         public event Action Closed = delegate { };
-        // The reason the ad could not be loaded.
-        public event Action<string> FailedToLoad = delegate { };
+        // The args' Message is the reason the ad could not be loaded.
+        public event EventHandler<AdFailedToLoadEventArgs> FailedToLoad = delegate { };
 
         public void Show()
         {
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
-                FailedToLoad("No internet connection");
+                FailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No internet connection" });
                 return;
             }
             Shown();
