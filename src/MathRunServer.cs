@@ -652,6 +652,7 @@ public class MathRunServer : MonoBehaviour
         else
         {
             user = new MathRunLocalUser();
+            user.score = PlayerPrefs.GetInt("m_score");
         }
     }
     //Попытка соц. Логина
@@ -698,6 +699,7 @@ public class MathRunServer : MonoBehaviour
     private void onRegisterSuccess ()
     {
         UpdateUser();
+        user.SaveLocal();
         _isLoggedIn = true;
         ServerEvents.OnRegisterSuccess.Invoke();
     }

@@ -36,6 +36,8 @@ public class MenuController_alt : MonoBehaviour
     // handlers again.
     ServerEvents.OnLoginSuccess += onLoginOrRegisterSuccess;
     ServerEvents.OnRegisterSuccess += onLoginOrRegisterSuccess;
+    ServerEvents.OnLoginFailed += onLoginOrRegisterFailed;
+    ServerEvents.OnRegisterFailed += onLoginOrRegisterFailed;
 
     InputController.onEscapePressed += OnEscapeButtonPressed;
   }
@@ -168,6 +170,11 @@ public class MenuController_alt : MonoBehaviour
   {
      UIWindowsSystem.uiWindowsSystem.PopupBanner("TopBanner",string.Format(MultyLanguages.MultyLanguageSystem.GetLanguageItem("hello").text, MathRunServer.server.user.name), new Vector2(300, 120), 1);  
     _animator.SetBool("isLoggedIn", true);
+  }
+
+  private void onLoginOrRegisterFailed(string message)
+  {
+     UIWindowsSystem.uiWindowsSystem.PopupBanner("TopBanner", message, 2);
   }
   
   private void OnEscapeButtonPressed()

@@ -41,7 +41,7 @@ namespace Example
         }
 
         /// <summary>The player leaves and starts the game again on the same device: what the game saved
-        /// (PlayerPrefs, files) and the device's language are kept, all else starts anew.</summary>
+        /// (PlayerPrefs, files), the device's language and the game server are kept, all else starts anew.</summary>
         public List<string> Restart(int? seed = null)
         {
             SystemLanguage language = EngineHost.SystemLanguage;

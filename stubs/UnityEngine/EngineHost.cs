@@ -24,7 +24,8 @@
 //                                types reset themselves; the rest of this assembly's UnityEngine*
 //                                types are re-initialised the same way.
 //   Restart(gameAssemblies)      as Reset, but the device keeps what was saved (PlayerPrefs, the persistent
-//                                data folder): the game started again.
+//                                data folder) and the in-memory game server (MathRunServiceHost), another
+//                                machine, keeps its statics: the game started again.
 //   PlayedSounds, Audible(source) the one-shot clips that sounded; whether a source's mixer lets it be heard.
 using System;
 using System.Collections.Generic;
@@ -262,7 +263,7 @@ namespace UnityEngine
             }
             foreach (Assembly assembly in gameAssemblies)
                 foreach (Type t in assembly.GetTypes())
-                    if (!(assembly == engine && IsEngineType(t)))
+                    if (!(assembly == engine && IsEngineType(t)) && !(keepSaved && t == typeof(MathRunServerReference.MathRunServiceHost)))
                         ResetStatics(t);
         }
 

@@ -30,16 +30,29 @@ namespace MathRun.Tests.Jobs
             int crypts = Crypts;
             Assert.True(crypts > 100);
 
-            Do("tap Menu", "tap Logout");
+            // The game started again logs the registered player in again, with the best score and the crypts.
+            Game.Restart(1);
+            Do("tap Login");
+            Assert.Equal("Ann Lee is already logged in", Game.Shown("TopBanner"));
+            Assert.Equal(crypts, Crypts);
+            Assert.Equal(1, MathRunServer.server.user.score);
+
+            Do("tap Logout");
             Assert.Equal("Goodbye, Ann Lee!", Game.Shown("TopBanner"));
             Assert.Equal(100, Crypts);
             Assert.Equal(0, MathRunServer.server.user.score);
 
             // Signing in again logs in to the same account: the best score and the crypts come back.
+            // (The sign-in stand-in started anew with the game.)
+            SoomlaProfile.TestProfile = new UserProfile { Provider = Provider.FACEBOOK, ProfileId = "42", FirstName = "Ann", LastName = "Lee" };
             Do("tap Login", "tap Facebook");
             Assert.Equal("Hello, Ann Lee!", Game.Shown("TopBanner"));
             Assert.Equal(crypts, Crypts);
             Assert.Equal(1, MathRunServer.server.user.score);
+
+            // A network that refuses the sign-in: the failure shows.
+            Do("tap Back", "tap Logout", "tap Login", "tap Twitter");
+            Assert.Equal("Login failed", Game.Shown("TopBanner"));
         }
     }
 }
