@@ -20,11 +20,12 @@ public class AccelerometrRotation : MonoBehaviour
     float m_angle;
     private void Update()
     {
-        float angle = Mathf.Clamp(Mathf.Lerp(-1f, 1f, Input.acceleration.normalized.x) * m_sensivity, min_angle, max_angle);
-        // Lerp toward zero with backForce scaling the pull. The result is applied as a fresh
-        // rotation every frame.
+        float angle = Mathf.Clamp(Input.acceleration.normalized.x * m_sensivity, min_angle, max_angle);
+        // Lerp toward zero with backForce scaling the pull. Only the change from last frame's angle
+        // is rotated, so the tilt from the start pose is m_angle.
+        float lastAngle = m_angle;
         m_angle = Mathf.Lerp(angle, 0, Time.deltaTime * m_backForce);
         
-        transform.Rotate(m_axis, m_angle, m_space);
+        transform.Rotate(m_axis, m_angle - lastAngle, m_space);
     }
 }

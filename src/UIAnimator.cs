@@ -13,7 +13,6 @@ public class UIAnimator : UIWindow {
     private int _frame;
     private int _lastFrame;
     private float _frameCountDown;
-    private int _secondsCount;
     private int _currentKeyFrame;
 
     public int frame {
@@ -33,20 +32,13 @@ public class UIAnimator : UIWindow {
         if (currentUIClip == null) {
             return;
         }
-        // Whole seconds are counted separately and the fraction resets at 1, so the frame index is
-        // rebuilt from both each tick.
+        // The frame is the clip's elapsed time times its speed (frames a second).
         _frameCountDown += Time.deltaTime;
-        if (_frameCountDown >= 1f) {
-            _secondsCount++;
-            _frameCountDown = 0;
-        }
-        // With speed 30, second 0 gives 29 and second 1 gives 59, so the lerp below spans the
-        // frames reached by the end of the current second.
-        var frameToDivide = currentUIClip.speed * (_secondsCount + 1) - 1;
-        var _frame = (int) (Mathf.Lerp(0f, frameToDivide, _frameCountDown));
+        var _frame = (int) (_frameCountDown * currentUIClip.speed);
         this.frame = _frame;
-        // Applies a keyframe that was skipped because frame jumped past it between two ticks.
-        if (_currentKeyFrame < currentUIClip.keyFrames.Count && currentUIClip.keyFrames [_currentKeyFrame] != null && currentUIClip.keyFrames [_currentKeyFrame].frame > _lastFrame && currentUIClip.keyFrames [_currentKeyFrame].frame < frame) {
+        // Applies the next keyframe when frame jumped past it since the last tick, one on the last
+        // tick's frame included (a restart sets frame 0 without applying its key).
+        if (_currentKeyFrame < currentUIClip.keyFrames.Count && currentUIClip.keyFrames [_currentKeyFrame] != null && currentUIClip.keyFrames [_currentKeyFrame].frame >= _lastFrame && currentUIClip.keyFrames [_currentKeyFrame].frame < frame) {
             SetFromClipFrame(currentUIClip.keyFrames[_currentKeyFrame]);
             _currentKeyFrame++;
         }
@@ -62,7 +54,6 @@ public class UIAnimator : UIWindow {
         // Every counter resets together, so any mode restarts from frame 0.
         if (frame >= currentUIClip.length) {
             frame = 0;
-            _secondsCount = 0;
             _currentKeyFrame = 0;
             _frameCountDown = 0;
         }
@@ -92,7 +83,6 @@ public class UIAnimator : UIWindow {
     /// </summary>
     public void ResetCountDown() {
         frame = 0;
-        _secondsCount = 0;
         _currentKeyFrame = 0;
         _frameCountDown = 0;
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -25,18 +26,19 @@ namespace MathRun.Tests.Jobs
             Find("Body").GetComponent<Renderer>().GetPropertyBlock(tint);
             Assert.Equal(0f, Vector4.Distance(new Vector4(0.3f, 0.4f, 0.5f, 1f), tint.GetVector("_Color")), 3);
 
-            // The logo grows to its middle key (1.1) step by step; the present swings to -10 and,
-            // balanced at 0.5, back to 5; the play glow blinks on for 0.5 s after 2 s off.
+            // The logo grows to its middle key (1.1) step by step, once a second; the present swings
+            // to -10 and, balanced at 0.5, back to 5; the play glow blinks on for 0.5 s after 2 s off.
             Transform logo = Find("Logo").transform, present = Find("Present").transform;
             GameObject glow = Find("PlayGlow");
             float beforePeak = 1f, minSwing = 0f, maxSwing = 0f;
-            int peak = -1, glowOn = 0, glowFrames = 0;
+            List<int> peaks = new List<int>();
+            int glowOn = 0, glowFrames = 0;
             for (int frame = 0; frame < 90; frame++)
             {
                 Game.Wait(Example.Game.FrameTime);
-                if (peak < 0 && logo.localScale.x > 1.099f)
-                    peak = frame;
-                else if (peak < 0)
+                if (logo.localScale.x > 1.099f)
+                    peaks.Add(frame);
+                else if (peaks.Count == 0)
                     beforePeak = logo.localScale.x;
                 float swing = Turn(0f, present.localEulerAngles.z);
                 minSwing = System.Math.Min(minSwing, swing);
@@ -45,21 +47,33 @@ namespace MathRun.Tests.Jobs
                     glowOn = frame;
             }
             Assert.InRange(beforePeak, 1.09f, 1.099f);
+            Assert.Equal(new[] { peaks[0], peaks[0] + 30, peaks[0] + 60 }, peaks);
             Assert.Equal(-10f, minSwing, 1);
             Assert.Equal(5f, maxSwing, 1);
             Assert.InRange(glowOn * Example.Game.FrameTime, 1.9f, 2.1f);
             Assert.InRange(glowFrames * Example.Game.FrameTime, 0.45f, 0.6f);
 
-            // The camera's tilt turns with the device: 10 degrees a frame (less the back force) tilted
-            // right, none at half tilt.
+            // At 10 frames a second the clip still loops once a second, and nothing throws.
+            UIAnimator animator = logo.GetComponent<UIAnimator>();
+            int thrown = 0, restarts = 0;
+            Application.logMessageReceived += (text, trace, type) => thrown += type == LogType.Exception ? 1 : 0;
+            for (int tick = 0, last = animator.frame; tick < 20; tick++, last = animator.frame)
+            {
+                EngineHost.Step(0.1f);
+                if (animator.frame < last)
+                    restarts++;
+            }
+            Assert.Equal(2, restarts);
+            Assert.Equal(0, thrown);
+
+            // The camera's tilt from its start pose follows the device both ways and stays there:
+            // 10 degrees (less the back force) tilted right, as much the other way tilted left, none level.
             Transform tilt = Find("Tilt").transform;
-            foreach (var (x, turn) in new[] { (1f, 10f * (1f - Example.Game.FrameTime)), (0.5f, 0f) })
+            foreach (var (x, angle) in new[] { (1f, 10f * (1f - Example.Game.FrameTime)), (-1f, -10f * (1f - Example.Game.FrameTime)), (0f, 0f) })
             {
                 EngineHost.Acceleration = new Vector3(x, 0f, -Mathf.Sqrt(1f - x * x));
-                Game.Wait(Example.Game.FrameTime);
-                float before = tilt.localEulerAngles.z;
-                Game.Wait(Example.Game.FrameTime);
-                Assert.Equal(turn, Turn(before, tilt.localEulerAngles.z), 2);
+                Game.Wait(2 * Example.Game.FrameTime);
+                Assert.Equal(angle, Turn(0f, tilt.localEulerAngles.z), 2);
             }
 
             // The credits switch shows and hides its panel; the login field's caret is moved once
