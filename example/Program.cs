@@ -1,6 +1,6 @@
 // The example: plays the engine's part for the game. Reads commands from standard input, one a
-// line (tap NAME, draw 2 5 8, key escape, wait SECONDS, quit), and prints after each what changed on
-// the screen. Debug.Log goes to standard error. End of input quits.
+// line (tap NAME, draw 2 5 8, slide NAME 0.5, key escape, wait SECONDS, restart, quit), and prints
+// after each what changed on the screen. Debug.Log goes to standard error. End of input quits.
 using System;
 using System.Collections.Generic;
 

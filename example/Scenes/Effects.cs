@@ -36,7 +36,7 @@ namespace Example
                 .gameObject.AddComponent<Camera>();
 
             GameObject pointer = Grid.pointer.gameObject;
-            pointer.AddComponent<AudioSource>();
+            pointer.AddComponent<AudioSource>().clip = new AudioClip { name = "pointer", length = 1f };
             pointer.Add<PointerSounds>();
             Obj("Trail", pointer.transform).AddComponent<TrailRenderer>().time = 0.5f;
             Obj("Sparks", pointer.transform).AddComponent<ParticleSystem>();

@@ -11,7 +11,7 @@ namespace Example
 {
     static partial class Scene1
     {
-        const float RoomLength = 20f, LongRoomLength = 28f;
+        const float RoomLength = 20f, LongRoomLength = 28f, TurnRoomLength = 32f;
 
         static GameObject Player;
         static InputLinesPanel Grid;
@@ -127,26 +127,27 @@ namespace Example
             return go.Add<Door>();
         }
 
-        /// <summary>The turn room: the run stops at its turn trigger; each direction (left, forward,
-        /// right) has its own exit point, door and, before the door, the exit trigger that opens it.</summary>
+        /// <summary>The turn room: the run stops at its turn trigger, in its centre far enough in (16) that a
+        /// player entering at the tube's speed (15) stops before it (about 13 in); each direction (left,
+        /// forward, right) has its own exit point, door and, before the door, the exit trigger that opens it.</summary>
         static TurnBlock TurnRoom()
         {
-            TurnBlock room = Room<TurnBlock>("TurnRoom", RoomLength);
+            TurnBlock room = Room<TurnBlock>("TurnRoom", TurnRoomLength);
             Transform t = room.transform;
             object[] turns = new object[3];
             for (int i = 0; i < 3; i++)
             {
                 // Forward is the room's own exit; the side exits leave the room's centre.
                 Quaternion turn = Quaternion.Euler(0, (i - 1) * 90f, 0);
-                Vector3 centre = new Vector3(0, 0, RoomLength / 2);
-                Transform point = i == 1 ? t.FindChild("Exit") : Obj("Exit" + i, t, centre + turn * new Vector3(0, 0, RoomLength / 2)).transform;
-                Door door = i == 1 ? room.GetDoor : DoorAt("Door" + i, t, centre + turn * new Vector3(0, 1, RoomLength / 2 - 1));
+                Vector3 centre = new Vector3(0, 0, TurnRoomLength / 2);
+                Transform point = i == 1 ? t.FindChild("Exit") : Obj("Exit" + i, t, centre + turn * new Vector3(0, 0, TurnRoomLength / 2)).transform;
+                Door door = i == 1 ? room.GetDoor : DoorAt("Door" + i, t, centre + turn * new Vector3(0, 1, TurnRoomLength / 2 - 1));
                 Trigger exit = i == 1 ? (Trigger)Get(room, "exitTrigger") : TriggerAt("ExitTrigger" + i, t, Vector3.zero);
-                exit.transform.localPosition = centre + turn * new Vector3(0, 1, RoomLength / 2 - 2.5f);
+                exit.transform.localPosition = centre + turn * new Vector3(0, 1, TurnRoomLength / 2 - 2.5f);
                 point.localRotation = door.transform.localRotation = exit.transform.localRotation = turn;
                 turns[i] = new object[] { "_exitTrigger", exit, "_door", door, "_point", point };
             }
-            return room.Set("_turnTrigger", TriggerAt("TurnTrigger", t, new Vector3(0, 1, RoomLength / 2)), "_turns", turns);
+            return room.Set("_turnTrigger", TriggerAt("TurnTrigger", t, new Vector3(0, 1, TurnRoomLength / 2)), "_turns", turns);
         }
     }
 }

@@ -14,8 +14,9 @@ namespace Example
             Obj("Tutorial").Add<Tutorial>();
             Button("Tutorial", SettingsScreen, Menu, "ForcePlayTutorial");
 
-            // Practice: opening it or NewEquation gives an equation; the keypad's typed number shows in
-            // the answer text the practice checks, and its Enter submits it; right and wrong marks.
+            // Practice: opening it or NewEquation gives an equation; the keypad's typed number (Minus for
+            // a negative one) shows in the answer text the practice checks, and its Enter submits it;
+            // right and wrong marks.
             Text answer = Label("Answer", PracticeScreen);
             MathGameTest practice = PracticeScreen.gameObject.Add<MathGameTest>("equationText", Label("Equation", PracticeScreen),
                 "answerText", answer, "rightAnswer", Mark("Right"), "wrongAnswer", Mark("Wrong"));
@@ -27,6 +28,7 @@ namespace Example
                 keys[i] = Button("Key" + i, keypad.transform);
             keypad.Add<KeypadPanel>("key_buttons", keys, "eraseButton", Button("Erase", keypad.transform),
                 "enterButton", Button("Enter", keypad.transform, practice, "TryAnswer"), "m_entryText", answer);
+            Button("Minus", keypad.transform, keypad.GetComponent<KeypadPanel>(), "AddNumberToAnswer", "-");
         }
 
         static Image Mark(string name)

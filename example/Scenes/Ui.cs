@@ -131,7 +131,8 @@ namespace Example
                 Banner<UIBanner>(name);
             UIBanner achievement = Banner<UIBanner>("AchievementBanner");
             achievement.Set("_img", Ui("Icon", achievement.transform).AddComponent<Image>());
-            UIRateBanner rate = Banner<UIRateBanner>("RateUsBanner");
+            // The rate prompt waits the longest its auto-hide delay allows (10 s) for an answer.
+            UIRateBanner rate = Banner<UIRateBanner>("RateUsBanner").Set("m_PopupAutoHideDelay", 10f);
             Button("Rate", rate.transform, rate, "Rate");
             Button("Later", rate.transform, rate, "Later");
             Button("NoThanks", rate.transform, rate, "No");

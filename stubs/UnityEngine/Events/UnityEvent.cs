@@ -39,20 +39,27 @@ namespace UnityEngine.Events
                 if (call.target == null || string.IsNullOrEmpty(call.methodName))
                     continue;
                 object[] callArgs = call.argument != null ? new object[] { call.argument } : args;
-                MethodInfo method = FindMethod(call.target.GetType(), call.methodName, callArgs.Length);
+                MethodInfo method = FindMethod(call.target.GetType(), call.methodName, callArgs);
                 if (method == null)
                     throw new MissingMethodException(call.target.GetType().Name, call.methodName);
                 method.Invoke(call.target, BindingFlags.DoNotWrapExceptions, null, callArgs, null);
             }
         }
 
-        static MethodInfo FindMethod(Type type, string name, int parameterCount)
+        /// <summary>As the engine keeps the argument's type with the call, of overloads with as many
+        /// parameters the one taking that type comes first (a string picks M(string), not M(int)).</summary>
+        static MethodInfo FindMethod(Type type, string name, object[] args)
         {
+            MethodInfo first = null;
             for (; type != null; type = type.BaseType)
                 foreach (MethodInfo m in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (m.Name == name && m.GetParameters().Length == parameterCount)
-                        return m;
-            return null;
+                    if (m.Name == name && m.GetParameters().Length == args.Length)
+                    {
+                        if (args.Length == 0 || args[0] == null || m.GetParameters()[0].ParameterType.IsInstanceOfType(args[0]))
+                            return m;
+                        first = first ?? m;
+                    }
+            return first;
         }
     }
 

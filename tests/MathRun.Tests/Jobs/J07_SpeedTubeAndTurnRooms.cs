@@ -21,9 +21,13 @@ namespace MathRun.Tests.Jobs
             WaitUntil(() => blocks.PlayerBlock != tube, 4f);
             Assert.Equal(2.3f, MapController.mapController.lastSpeed);
 
-            // A turn room stops the run and shows the three directions.
-            PlayUntil(b => b is TurnBlock);
-            Do("wait 1");
+            // A turn room stops the run and shows the three directions, even entered at the tube's speed
+            // (straight after a tube): the player stops before the turn trigger and may take its time.
+            Block room = PlayUntil(b => b is TurnBlock);
+            Example.Build.Set(MapController.mapController, "m_speed", 15f);
+            Do("wait 5");
+            float turnAt = ((Trigger)Example.Build.Get(room, "_turnTrigger")).transform.localPosition.z;
+            Assert.InRange(room.transform.InverseTransformPoint(PlayerController.playerController.transform.position).z, 0f, turnAt - 1f);
             Assert.Equal("GameTurnScreen", Menu);
             Assert.Equal(0f, MapController.mapController.lastSpeed);
             Assert.All(new[] { "[Left]", "[Forward]", "[Right]" }, b => Assert.NotNull(Game.Shown(b)));

@@ -58,6 +58,7 @@ namespace MathRun.Tests.Jobs
             EngineHost.SetMouse(camera.WorldToScreenPoint(grid.GetCirclePosition(2)), true);
             Do("wait 0.04");
             Assert.True(hum.isPlaying);
+            Assert.Equal("pointer", Game.Shown("Pointer plays"));
             Do("wait 0.1");
             Assert.False(hum.isPlaying);
         }

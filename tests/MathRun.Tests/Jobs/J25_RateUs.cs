@@ -34,6 +34,9 @@ namespace MathRun.Tests.Jobs
         {
             FourGamesPlayed();
             Assert.True(GameAsks());
+            // The question waits 10 s for an answer.
+            Do("wait 9");
+            Assert.NotNull(Game.Shown("[Later]"));
             Do("tap Later", "wait 1");
             Assert.Null(Game.Shown("RateUsBanner"));
             Assert.False(WouldAsk);
