@@ -40,27 +40,5 @@ namespace MathRun.Tests.Jobs
             Assert.Null(Game.Shown("LeaderboardScreen/Place4"));
             Assert.Equal("You: Ann Lee\nBest: 1\nPlace: 3", Game.Shown("LeaderboardScreen/You"));
         }
-
-        [Fact]
-        public void AnAnonymousPlayersBestIsKeptWhenTheGameStartsAgain()
-        {
-            // A run with two right answers, the game started again, a run with one.
-            PlayAndSkipTutorial();
-            RunTo(2);
-            Game.Restart(1);
-            Do("tap Play");
-            RunTo(1);
-            Assert.Equal("Score: 1", Game.Shown("Stats/Score"));
-            Assert.Equal("Best: 2", Game.Shown("Stats/Best"));
-        }
-
-        /// <summary>Answers that many rooms' equations, then none, to the game over.</summary>
-        void RunTo(int answers)
-        {
-            WaitUntil(() => Game.Shown("BottomBanner") != null);
-            PlayUntil(room => !(room is TurnBlock || room is SpeedTubeBlock) && answers-- == 0);
-            WaitUntil(() => Menu == "GameOver", 60f);
-            Do("wait 1");
-        }
     }
 }

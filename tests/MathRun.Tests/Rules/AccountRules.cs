@@ -6,7 +6,7 @@ using Xunit;
 
 namespace MathRun.Tests.Rules
 {
-    /// <summary>The account codes and the sync of items and achievements, through the scene's MathRunServer.</summary>
+    /// <summary>The account codes, the sync of items and achievements and the anonymous best, through the scene's MathRunServer.</summary>
     public class AccountRules : JobTest
     {
         string _failed;
@@ -93,6 +93,28 @@ namespace MathRun.Tests.Rules
             Assert.True(Server.IsLoggedIn());
             Assert.Equal(0, StoreInventory.GetItemBalance(freeze));
             Assert.Equal(0, StoreInventory.GetItemBalance(MathRunStoreAsset.BYTES_CURRENCY.ItemId));
+        }
+
+        [Fact]
+        public void AnAnonymousPlayersBestIsKeptWhenTheGameStartsAgain()
+        {
+            // A run with two right answers, the game started again, a run with one.
+            PlayAndSkipTutorial();
+            RunTo(2);
+            Game.Restart(1);
+            Do("tap Play");
+            RunTo(1);
+            Assert.Equal("Score: 1", Game.Shown("Stats/Score"));
+            Assert.Equal("Best: 2", Game.Shown("Stats/Best"));
+        }
+
+        /// <summary>Answers that many rooms' equations, then none, to the game over.</summary>
+        void RunTo(int answers)
+        {
+            WaitUntil(() => Game.Shown("BottomBanner") != null);
+            PlayUntil(room => !(room is TurnBlock || room is SpeedTubeBlock) && answers-- == 0);
+            WaitUntil(() => Menu == "GameOver", 60f);
+            Do("wait 1");
         }
     }
 }
