@@ -1,5 +1,5 @@
 // Scene 1, core: the world (timers, connection checks; the game clock GameTime is no object), the
-// languages, the server, the item managers (charges last: UseChargeButton reads the last one
+// languages, the item managers (charges last: UseChargeButton reads the last one
 // enabled) and the skills, all before the store so that they load their saved amounts before it
 // starts and hands out the first start's balances, then the input and the ads.
 using UnityEngine;
@@ -12,7 +12,6 @@ namespace Example
         static readonly string[] Languages = { "German", "Russian", "Ukrainian", "Spanish", "Korean", "Chinese", "French",
             "Indonesian", "Portuguese", "Japanese", "Italian", "Thai", "Polish", "Hungarian" };
 
-        static MathRunServer Server;
         static StoreController Store;
 
         static void BuildCore()
@@ -24,7 +23,6 @@ namespace Example
                 l == "Korean" || l == "Chinese" || l == "Japanese" ? cjk : l == "Thai" ? thai : TextFont });
             Obj("Localization").Add<Localization>("languageFonts",
                 new object[] { new object[] { "_originFont", TextFont, "_fallbackFonts", fallbacks } });
-            Server = Obj("MathRunServer").Add<MathRunServer>();
             Obj("EnergyPointsManager").Add<EnergyPointsManager>();
             Obj("BytesCurrencyManager").Add<BytesCurrencyManager>("_maxAmount", 0);
             Obj("ChargesManager").Add<ChargesManager>();

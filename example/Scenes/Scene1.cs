@@ -10,12 +10,15 @@ namespace Example
         // The UI root, the menu's screens and the windows' root, for the areas that add to them.
         static Transform Canvas, Windows;
         static Animator MenuAnimator;
+        static MathRunServer Server;
 
         public static void Build()
         {
             TextFont = new Font { name = "Main" };
             BuildCore();
             BuildUi();
+            // The server starts after the windows, so that the saved user's login at start finds its banner.
+            Server = Obj("MathRunServer").Add<MathRunServer>();
             BuildGameplay();
             BuildStore();
             BuildSocial();

@@ -31,7 +31,7 @@ namespace MathRun.Tests.Jobs
             Assert.True(crypts > 100);
 
             // The game started again logs the registered player in again, with the best score and the crypts.
-            Game.Restart(1);
+            Assert.Contains("+ TopBanner: Hello, Ann Lee!", Game.Restart(1));
             Do("tap Login");
             Assert.Equal("Ann Lee is already logged in", Game.Shown("TopBanner"));
             Assert.Equal(crypts, Crypts);
