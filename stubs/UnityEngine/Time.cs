@@ -5,6 +5,7 @@ namespace UnityEngine
     {
         internal static int s_Frame;
         static float s_DeltaTime;
+        static float s_UnscaledDeltaTime;
         static float s_Time;
         static float s_TimeScale = 1f;
 
@@ -12,6 +13,12 @@ namespace UnityEngine
         public static float deltaTime
         {
             get { return s_DeltaTime; }
+        }
+
+        /// <summary>The host's frame time, whatever timeScale is.</summary>
+        public static float unscaledDeltaTime
+        {
+            get { return s_UnscaledDeltaTime; }
         }
 
         /// <summary>Scaled seconds since the session began.</summary>
@@ -29,6 +36,7 @@ namespace UnityEngine
         internal static void Advance(float hostDeltaTime)
         {
             s_Frame++;
+            s_UnscaledDeltaTime = hostDeltaTime;
             s_DeltaTime = hostDeltaTime * s_TimeScale;
             s_Time += s_DeltaTime;
         }
@@ -37,6 +45,7 @@ namespace UnityEngine
         {
             s_Frame = 0;
             s_DeltaTime = 0f;
+            s_UnscaledDeltaTime = 0f;
             s_Time = 0f;
             s_TimeScale = 1f;
         }
