@@ -115,7 +115,7 @@ public abstract class ItemsManager : MonoBehaviour, IBindable, IGettableProperti
     /// </summary>
     public virtual void GivePoint()
     {
-        if (_pointsAmount < _maxAmount)
+        if (_pointsAmount < MaxAmount)
         {
             _pointsAmount += 1;
             if (onAmountChange != null) onAmountChange();
@@ -125,11 +125,11 @@ public abstract class ItemsManager : MonoBehaviour, IBindable, IGettableProperti
 
     public virtual void GivePoints(int amount = 1)
     {
-        if (_pointsAmount < _maxAmount)
+        if (_pointsAmount < MaxAmount)
         {
             // The comparison avoids computing _pointsAmount + amount near int.MaxValue; with max
             // 10, amount 1 → 3 gives 4, and 9 + 5 clamps to 10.
-            _pointsAmount = _pointsAmount > _maxAmount - amount ? _maxAmount : _pointsAmount + amount;
+            _pointsAmount = _pointsAmount > MaxAmount - amount ? MaxAmount : _pointsAmount + amount;
             if (onAmountChange != null) onAmountChange();
         }
     }

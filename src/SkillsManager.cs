@@ -90,7 +90,16 @@ public class SkillsManager : MonoBehaviour, IBindable
 
     void onGoodsBalanceChanged (VirtualItem item, int total, int added)
     {
-        UpdateSkills();
+        // Only the skill of the changed good follows the store, so unsaved uses of the others are
+        // kept.
+        foreach (KeyValuePair<string, Skill> skill in _skillsStorage)
+        {
+            if (skill.Value.GetItemId() == item.ItemId)
+            {
+                skill.Value.SetAmount(total);
+                onAmountChange_TWO_PARAMS(skill.Key, skill.Value.amount);
+            }
+        }
     }
 
     public void UpdateSkills()
@@ -113,8 +122,8 @@ public class SkillsManager : MonoBehaviour, IBindable
 	 */ 
     void SaveSkills()
     {
-        // Pushes local counts into the store. Each write's balance event calls UpdateSkills, which
-        // reads every skill back from the store, so all counts are taken before the first write.
+        // Pushes local counts into the store. Each write's balance event sets that skill's count
+        // from the store; all counts are taken before the first write.
         Dictionary<string, int> amounts = _skillsStorage.Values.ToDictionary(skill => skill.GetItemId(), skill => skill.amount);
         foreach (KeyValuePair<string, int> amount in amounts)
         {

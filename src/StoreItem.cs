@@ -78,7 +78,10 @@ public class StoreItem : MonoBehaviour, IBindable, IGettableProperties
                 // price, e.g. "1.5" shows as "1.50".
                 this._price = price == string.Empty ? double.Parse(good.PurchaseType.GetPrice()).ToString("#0.00") : price;
 
-                _name = ((PurchaseWithMarket)good.PurchaseType).MarketItem.MarketTitle;
+                // Empty market texts, as before market details arrive, keep the asset's name and
+                // description.
+                string title = ((PurchaseWithMarket)good.PurchaseType).MarketItem.MarketTitle;
+                _name = title == string.Empty ? _item.Name : title;
                 // Market titles with an "(IQ" suffix are cut at the first '(', e.g. "Coins (IQ
                 // Run)" shows as "Coins ".
                 if(_name.Contains("(IQ"))
@@ -96,7 +99,8 @@ public class StoreItem : MonoBehaviour, IBindable, IGettableProperties
                     m_name.text = _name;
 
 
-                _description = ((PurchaseWithMarket)good.PurchaseType).MarketItem.MarketDescription;
+                string description = ((PurchaseWithMarket)good.PurchaseType).MarketItem.MarketDescription;
+                _description = description == string.Empty ? _item.Description : description;
                 if (m_description != null)
                     m_description.text = _description;
             }
@@ -126,7 +130,8 @@ public class StoreItem : MonoBehaviour, IBindable, IGettableProperties
                 string price = (((PurchaseWithMarket)((VirtualCurrencyPack)(_item as VirtualCurrencyPack)).PurchaseType).MarketItem.MarketPriceAndCurrency);
                 this._price = price == string.Empty ? double.Parse(((VirtualCurrencyPack)(_item as VirtualCurrencyPack)).PurchaseType.GetPrice()).ToString("#0.00") : price;
 
-                _name = ((PurchaseWithMarket)((VirtualCurrencyPack)(_item as VirtualCurrencyPack)).PurchaseType).MarketItem.MarketTitle;
+                string title = ((PurchaseWithMarket)((VirtualCurrencyPack)(_item as VirtualCurrencyPack)).PurchaseType).MarketItem.MarketTitle;
+                _name = title == string.Empty ? _item.Name : title;
                 if (_name.Contains("(IQ"))
                 {
                     for (int i = 0; i < _name.Length; i++)
@@ -141,7 +146,8 @@ public class StoreItem : MonoBehaviour, IBindable, IGettableProperties
                 if (m_name != null)
                     m_name.text = _name;
 
-                _description = ((PurchaseWithMarket)((VirtualCurrencyPack)(_item as VirtualCurrencyPack)).PurchaseType).MarketItem.MarketDescription;
+                string description = ((PurchaseWithMarket)((VirtualCurrencyPack)(_item as VirtualCurrencyPack)).PurchaseType).MarketItem.MarketDescription;
+                _description = description == string.Empty ? _item.Description : description;
                 if (m_description != null)
                     m_description.text = _description;
 

@@ -33,5 +33,16 @@ namespace MathRun.Tests.Jobs
             Assert.Equal("5", Game.Shown("Freeze/Amount"));
             Assert.Equal("4", Game.Shown("Skip/Amount"));
         }
+
+        [Fact]
+        public void AnotherGoodsBalanceChangeMidGameKeepsAUsedSkillUsed()
+        {
+            PlayAndSkipTutorial();
+            WaitUntil(() => Game.Shown("BottomBanner") != null);
+            Do("tap Freeze");
+            StoreInventory.GiveItem(MathRunStoreAsset.SINGLE_CHARGE_POINT.ItemId, 1);
+            Do("wait 0.1");
+            Assert.Equal("4", Game.Shown("Freeze/Count"));
+        }
     }
 }

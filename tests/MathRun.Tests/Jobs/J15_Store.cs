@@ -37,5 +37,19 @@ namespace MathRun.Tests.Jobs
             Do("tap Restore");
             Assert.Equal(Text("transactions_alredyrestored"), Game.Shown("TopBanner"));
         }
+
+        [Fact]
+        public void BeforeTheMarketSendsItsTextsMarketItemsShowTheirOwnNameAndDescription()
+        {
+            foreach (string id in new[] { MathRunStoreAsset.FIVE_CHARGE_POINTS.ItemId, MathRunStoreAsset.ONE_HUNDRED_CURRENCY_PACK.ItemId })
+            {
+                MarketItem market = ((PurchaseWithMarket)((PurchasableVirtualItem)StoreInfo.GetItemByItemId(id)).PurchaseType).MarketItem;
+                market.MarketTitle = market.MarketDescription = string.Empty;
+            }
+            Do("tap Store");
+            Assert.Equal("5 REVIVE POINTS", Game.Shown("FiveCharges/Name"));
+            Assert.Equal("FIVE REVIVE POINTS", Game.Shown("FiveCharges/Description"));
+            Assert.Equal(MathRunStoreAsset.ONE_HUNDRED_CURRENCY_PACK.Name, Game.Shown("Crypts/Name"));
+        }
     }
 }

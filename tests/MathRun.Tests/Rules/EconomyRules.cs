@@ -84,5 +84,15 @@ namespace MathRun.Tests.Rules
             _game.Wait(Game.FrameTime);
             Assert.Equal(Text("no_internet"), _game.Shown("CenterBanner"));
         }
+
+        [Fact]
+        public void AnUncappedManagerTakesEveryPointGiven()
+        {
+            _game.Start();
+            BytesCurrencyManager crypts = BytesCurrencyManager.bytesManager;
+            crypts.GivePoint();
+            crypts.GivePoints(5);
+            Assert.Equal(106, crypts.Amount);
+        }
     }
 }
