@@ -24,6 +24,11 @@ public class ChargesManager : ItemsManager
         StoreEvents.OnGoodBalanceChanged += onGoodBalanceChanged;
     }
 
+    void OnDestroy()
+    {
+        StoreEvents.OnGoodBalanceChanged -= onGoodBalanceChanged;
+    }
+
     /// <summary>
     /// Left empty, so the balance is written to the store only in TakePoint.
     /// </summary>

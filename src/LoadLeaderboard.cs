@@ -73,6 +73,8 @@ public class LoadLeaderboard : MonoBehaviour {
         // name keeps its first 15.
         for (int i = 0; i < _scoresText.Length; i++)
             _scoresText[i].text = recordinfo != null && i < MathRunServer.server.topResponse.topSize && !string.IsNullOrEmpty(recordinfo[i].Name) && recordinfo[i].Score > 0 ? recordinfo[i].Position + ". " + ((!string.IsNullOrEmpty(recordinfo[i].Name) && recordinfo[i].Name.Length > 15) ? recordinfo[i].Name.Remove(recordinfo[i].Name.Length - (recordinfo[i].Name.Length - 15)) + "..." : recordinfo[i].Name) + " " + recordinfo[i].Score : string.Empty;
+        // A refill stops the text still being written, so one coroutine writes the player's text.
+        StopAllCoroutines();
         if(MathRunServer.server.IsLoggedIn())
         {
             StartCoroutine(CoroutinesPresets.UI.TextCoroutines.WriteText(string.Join("\n", new[] {

@@ -23,8 +23,13 @@ public class MathrunAchievements:MonoBehaviour
         Achievements.Init(new MathrunAchivmentsAsset());
         if (MathRunServer.server.IsLoggedIn())
             onLoggedIn();
-        // Subscribed in Start but never removed in OnDisable, unlike the other handlers.
+        // Subscribed in Start and removed in OnDestroy, unlike the other handlers.
         ServerEvents.OnLoginSuccess += onLoggedIn;
+    }
+
+    private void OnDestroy()
+    {
+        ServerEvents.OnLoginSuccess -= onLoggedIn;
     }
 
     private void onLoggedIn()

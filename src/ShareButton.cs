@@ -59,8 +59,15 @@ public class ShareButton : MonoBehaviour
         return;
       }
 
-      // Each call adds another copy of every handler, and a handler removes only one copy when it
-      // fires. Copies from repeated calls can therefore remain until OnDisable.
+      // A copy left from an earlier call is removed first, so each handler is attached once and
+      // a share reports once.
+      ProfileEvents.OnSocialActionCancelled -= onSocialActionCancelled;
+      ProfileEvents.OnSocialActionFailed    -= onSocialActionFailed;
+      ProfileEvents.OnSocialActionFinished  -= onSocialActionFinished;
+      ProfileEvents.OnSocialActionStarted   -= onSocialActionStarted;
+      ProfileEvents.OnLoginFinished          -= onLoggedIn;
+      ProfileEvents.OnLoginCancelled         -= onLoginCancelled;
+      ProfileEvents.OnLoginFailed            -= onLoginFailed;
       ProfileEvents.OnSocialActionCancelled += onSocialActionCancelled;
       ProfileEvents.OnSocialActionFailed    += onSocialActionFailed;
       ProfileEvents.OnSocialActionFinished  += onSocialActionFinished;

@@ -86,6 +86,12 @@ public class StoreController : MonoBehaviour
         ServerEvents.OnLoginSuccess += onLoggedIn;
     }
 
+    void OnDestroy()
+    {
+        ServerEvents.OnRegisterSuccess -= onRegistered;
+        ServerEvents.OnLoginSuccess -= onLoggedIn;
+    }
+
     public void SetDefaults ()
     {
         // Clearing the quit marker makes the next login load from the server instead of uploading
