@@ -44,7 +44,7 @@ public class ByteActor : MonoBehaviour {
         // t goes from 0 to 1 at m_speed per scaled second. With m_speed 2 and timeScale 1, the
         // move takes about 0.5 s after the delay.
         while (t < 1.0f) {
-            t += Time.deltaTime * Time.timeScale * m_speed;
+            t += Time.deltaTime * m_speed;
             transform.position = Vector3.Lerp(startPos, target.position, t);
             yield return new WaitForEndOfFrame();
         }

@@ -32,8 +32,6 @@ public class MenuController_alt : MonoBehaviour
   {
     menuController = this;
 
-    // These subscriptions are never removed in OnDisable, so re-enabling the component adds the
-    // handlers again.
     ServerEvents.OnLoginSuccess += onLoginOrRegisterSuccess;
     ServerEvents.OnRegisterSuccess += onLoginOrRegisterSuccess;
     ServerEvents.OnLoginFailed += onLoginOrRegisterFailed;
@@ -45,6 +43,13 @@ public class MenuController_alt : MonoBehaviour
   void OnDisable()
   {
     menuController = null;
+
+    ServerEvents.OnLoginSuccess -= onLoginOrRegisterSuccess;
+    ServerEvents.OnRegisterSuccess -= onLoginOrRegisterSuccess;
+    ServerEvents.OnLoginFailed -= onLoginOrRegisterFailed;
+    ServerEvents.OnRegisterFailed -= onLoginOrRegisterFailed;
+
+    InputController.onEscapePressed -= OnEscapeButtonPressed;
   }
   
   void Start()
@@ -199,8 +204,7 @@ public class MenuController_alt : MonoBehaviour
     }
     else if (_animator.GetCurrentAnimatorStateInfo(0).shortNameHash == Animator.StringToHash("StartGame") || _animator.GetCurrentAnimatorStateInfo(0).shortNameHash == Animator.StringToHash("GamePlay") || _animator.GetCurrentAnimatorStateInfo(0).shortNameHash == Animator.StringToHash("GameTurnScreen"))
     {
-      // Tutorial.tutorial is not null-checked here, unlike the menu branch.
-      if (!Tutorial.tutorial.showingTutorial)
+      if (Tutorial.tutorial == null || !Tutorial.tutorial.showingTutorial)
       {
         UAction action = null;
 

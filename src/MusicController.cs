@@ -96,6 +96,7 @@ public class MusicController : SoundsController
     /// <param name="track"></param>
     public void PlayFromTracklist(int track)
     {
+    	currentTrack = track;
     	audio.clip = trackList[track];
     	Play();
     }
@@ -111,10 +112,11 @@ public class MusicController : SoundsController
       StartCoroutine(waitForTrackEnd());
     }
     /// <summary>
-    /// Pauses playing track
+    /// Pauses playing track; Play starts the wait for its end again
     /// </summary>
     public void Pause()
     {
+    	StopAllCoroutines();
     	audio.Pause();
     }
     private void onTrackEnd()
@@ -132,8 +134,7 @@ public class MusicController : SoundsController
     }
     private IEnumerator waitForTrackEnd() 
     {  
-    	// Counts the clip length in scaled time while Pause leaves it running, so a paused or
-    	// slowed track may be cut early.
+    	// Counts the clip length in scaled time, so a slowed track may be cut early.
     	float t = trackList[currentTrack].length;
 		    while (t > 0)
 		    {

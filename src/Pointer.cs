@@ -48,6 +48,13 @@ using UnityEngine;
             fadeTimer = fadeTime;
         }
 
+        void OnDestroy()
+        {
+            InputController.OnMouseButtonDown -= onClickStart;
+            InputController.OnMouseButtonUp -= onClickEnd;
+            InputController.OnMouseButtonHold -= onClickHold;
+        }
+
         void Update()
         {
             m_currentPosition = transform.position;
@@ -56,8 +63,8 @@ using UnityEngine;
 
             if ((trailRenderersEnabled || particleSystemsEnabled) && fadeTimer > 0f)
             {
-            	// Uses unscaled time; at timeScale 0 this divides by zero.
-            	fadeTimer -= Time.deltaTime / Time.timeScale;
+            	// Uses unscaled time, so effects fade while the game is paused too.
+            	fadeTimer -= Time.unscaledDeltaTime;
             }
             else if (fadeTimer <= 0f)
             {

@@ -232,13 +232,15 @@ public class Tutorial : MonoBehaviour
                 GamePlayDirector.gamePlayDirector.ForceAnswer();
                 pointer.transform.parent = null;
                 // Runs on World.timers rather than this list, so the falling pointer finishes and
-                // is destroyed even after a skip clears `timers`.
+                // is destroyed even after a skip clears `timers`; a skip may destroy it first.
                 World.timers.Add(new Timer(3.5f, () =>
                 {
                     Destroy(pointer);
                 },
                 () =>
                 {
+                    if (pointer == null)
+                        return;
                     Vector3 v1 = pointer.transform.position;
                     v1.y -= Time.deltaTime * 8;
                     pointer.transform.position = v1;
@@ -428,7 +430,7 @@ public class Tutorial : MonoBehaviour
     /// </summary>
     void OnRightAnswer()
     {
-        speedTimer = new Timer(2, null, SpeedGameUp);
+        speedTimer = new Timer(2, SpeedGameUp);
         if (!timers.Contains(speedTimer))
             timers.Add(speedTimer);
 

@@ -37,5 +37,20 @@ namespace MathRun.Tests.Jobs
             Assert.Equal(1, adsClosed);
             Assert.True(EngineHost.QuitRequested);
         }
+
+        [Fact]
+        public void EscapeGoesOneScreenBackAfterTheMenuIsReenabledAndAsksToQuitInAGameWithNoTutorial()
+        {
+            MenuController_alt menu = MenuController_alt.menuController;
+            menu.enabled = false;
+            menu.enabled = true;
+            Do("tap Settings", "tap InputGrid", "key escape");
+            Assert.Equal("Settings", Menu);
+
+            Do("key escape");
+            Tutorial.tutorial.enabled = false;
+            Do("tap Play", "wait 1", "key escape");
+            Assert.Equal(Text("OnGameQuit"), Game.Shown("ExitWindow"));
+        }
     }
 }

@@ -62,5 +62,16 @@ namespace MathRun.Tests.Jobs
             Do("wait 0.1");
             Assert.False(hum.isPlaying);
         }
+
+        [Fact]
+        public void PausedMusicStaysPausedPastTheTrackEndUntilPlay()
+        {
+            MusicController.instance.Pause();
+            Elapse(125f);
+            Assert.Null(Game.Shown("Music plays"));
+            MusicController.instance.Play();
+            Do("wait 0.04");
+            Assert.Equal("Track1", Game.Shown("Music plays"));
+        }
     }
 }

@@ -118,5 +118,17 @@ namespace MathRun.Tests.Rules
             checker.active = false;
             Assert.False(checker.Intersects(near));
         }
+
+        [Fact]
+        public void ADestroyedPointerNoLongerHearsClicks()
+        {
+            RulesKit.Fresh();
+            GameObject pointer = new GameObject("Pointer");
+            pointer.AddComponent<Pointer>();
+            EngineHost.Step(0.1f);
+            Object.Destroy(pointer);
+            EngineHost.Step(0.1f);
+            Assert.DoesNotContain(InputController.OnMouseButtonDown.GetInvocationList(), d => d.Target is Pointer);
+        }
     }
 }
