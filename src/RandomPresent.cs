@@ -92,7 +92,6 @@ public class RandomPresent : MonoBehaviour
       {
             _waitingForTheAds = false;
             UnbindAds();
-            UIWindowsSystem.uiWindowsSystem.GetBanner("LoadingIcon").Popdown();
 
             Debug.Log("randomPresent!");
 
@@ -156,7 +155,9 @@ public class RandomPresent : MonoBehaviour
 
       private void BindAds()
       {
-            // A close means the ad was watched; only a failure to load reports the ad failed.
+            // A close is bound to both onAdsFailedOrClosed and onWatchedAd, so the loading icon
+            // comes down on every close.
+            AdvertismentManager.manager.appodealItertialad._onIterstitialClosed += onAdsFailedOrClosed;
             AdvertismentManager.manager.appodealItertialad._onIterstitialFailedToLoad += onAdsFailedOrClosed;
             AdvertismentManager.manager.appodealItertialad._onIterstitialClosed += onWatchedAd;
       }
