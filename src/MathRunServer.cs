@@ -244,6 +244,7 @@ public class MathRunServer : MonoBehaviour
     public void TryLoginAsync (string login, string password)
     {
         logging = true;
+        loggingResponse = new ResponseStatus() { code = -1 };
         StartCoroutine(_tryLoginAsync(login, password));
 
         onLoginStarted();
@@ -373,6 +374,7 @@ public class MathRunServer : MonoBehaviour
             request.password = password != string.Empty ? BasicEncryptor.Encrypt(password, true) : string.Empty;
             request.recordsCount = size;
             request.score = score;
+            service.processTOPCompleted -= updateTopAsyncHandle;
             service.processTOPCompleted += updateTopAsyncHandle;
             service.processTOPAsync(request);
         }
@@ -425,6 +427,8 @@ public class MathRunServer : MonoBehaviour
         {
             user = new MathRunLocalUser();
         }
+        if (uInfo == null)
+            return;
         user.name = uInfo.name;
         user.score = uInfo.score;
         user.position = uInfo.position;
@@ -483,8 +487,9 @@ public class MathRunServer : MonoBehaviour
             request.itemName = itemId;
             request.amout = amount;
             lastSyncedItemId = itemId;
+            service.processItemCompleted -= _onProcessItemAsyncCompleted;
             service.processItemCompleted += _onProcessItemAsyncCompleted;
-            service.processItemAsync(request);
+            service.processItemAsync(request, itemId);
         }
         catch (System.Exception ex)
         {
@@ -494,7 +499,9 @@ public class MathRunServer : MonoBehaviour
 
     void _onProcessItemAsyncCompleted (object sender, processItemCompletedEventArgs args)
     {
-        onResetItemBalanceFinished(lastSyncedItemId, args.Result.code);
+        // Reads of StoreItemRequest come here too; a reset carries its item id.
+        if (args.UserState is string)
+            onResetItemBalanceFinished((string)args.UserState, args.Result.code);
     }
 
     public void ResetAchievement (string achievementId, bool achieved)
@@ -538,13 +545,14 @@ public class MathRunServer : MonoBehaviour
             }
             else
             {
-                throw new System.Exception("Cannot get " + itemId + " balance");
+                Debug.Log("Cannot get " + itemId + " balance");
+                return 0;
             }
         }
         catch (System.Exception ex)
         {
             Debug.Log(ex.Message);
-            return 0;
+            return -1;
         }
     }
 
@@ -586,10 +594,13 @@ public class MathRunServer : MonoBehaviour
                 continue;
             var itemId = (item as VirtualItem).ItemId;
             var balance = server.GetItemBalance(itemId);
-            StoreInfo.GetItemByItemId(itemId).ResetBalance(balance);
+            if (balance >= 0)
+                StoreInfo.GetItemByItemId(itemId).ResetBalance(balance);
             Debug.Log("Loading soomla items from server : " + itemId + " " + balance);
         }
-        StoreInfo.Currencies[0].ResetBalance(server.GetItemBalance(StoreInfo.Currencies[0].ItemId));
+        var currencyBalance = server.GetItemBalance(StoreInfo.Currencies[0].ItemId);
+        if (currencyBalance >= 0)
+            StoreInfo.Currencies[0].ResetBalance(currencyBalance);
     }
 
     public void SyncItems ()
@@ -664,12 +675,14 @@ public class MathRunServer : MonoBehaviour
     private void onSocialLoginFinished (UserProfile profile, bool auto, string payload)
     {
         ProfileEvents.OnLoginFinished -= onSocialLoginFinished;
+        ProfileEvents.OnLoginCancelled -= onSocialLoginCanceled;
+        ProfileEvents.OnLoginFailed -= onSocialLoginFailed;
         var sntype = profile.Provider == Provider.FACEBOOK ? "facebook" :
             profile.Provider == Provider.GOOGLE ? "googleplus" :
                 profile.Provider == Provider.TWITTER ? "twitter" : string.Empty;
         var id = profile.ProfileId+sntype;
         var result = TryLogin(id, string.Empty);
-        if (result != 0)
+        if (result == 1)
         {
             TryRegister(id, profile.FirstName + " " + profile.LastName, string.Empty);
         }
@@ -677,11 +690,17 @@ public class MathRunServer : MonoBehaviour
     //Отмена соц. Логина
     private void onSocialLoginCanceled (Provider provider, bool auto, string payload)
     {
+        ProfileEvents.OnLoginFinished -= onSocialLoginFinished;
+        ProfileEvents.OnLoginCancelled -= onSocialLoginCanceled;
+        ProfileEvents.OnLoginFailed -= onSocialLoginFailed;
         onLoginFailed(MultyLanguages.MultyLanguageSystem.GetLanguageItem("auth_canceled").text);
     }
     //Провал соц. Логина
     private void onSocialLoginFailed (Provider provider, string errorMessage, bool auto, string payload)
     {
+        ProfileEvents.OnLoginFinished -= onSocialLoginFinished;
+        ProfileEvents.OnLoginCancelled -= onSocialLoginCanceled;
+        ProfileEvents.OnLoginFailed -= onSocialLoginFailed;
         onLoginFailed(MultyLanguages.MultyLanguageSystem.GetLanguageItem("auth_failed").text);
     }
 

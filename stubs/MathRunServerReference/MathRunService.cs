@@ -1,9 +1,11 @@
 // Stand-in for the game server's client, written from MathRunServer: MathRunService, which hands
 // every request to the in-memory server (MathRunServiceHost) instead of a machine, and its event
 // args. The Async forms answer at once, raising their Completed event with the same answer and the
-// caller's user state.
+// caller's user state. A call a test names in TestFailing throws, as with no network.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Net;
 
 namespace MathRunServerReference
 {
@@ -48,13 +50,24 @@ namespace MathRunServerReference
         public event EventHandler<processItemCompletedEventArgs> processItemCompleted = delegate { };
         public event EventHandler<processAchievementCompletedEventArgs> processAchievementCompleted = delegate { };
 
+        // For tests only: the plain calls named here (and their Async forms) throw.
+        public static List<string> TestFailing = new List<string>();
+
+        private static void Reach(string call)
+        {
+            if (TestFailing.Contains(call))
+                throw new WebException("Unable to connect to the remote server");
+        }
+
         public ResponseStatus registerNewUser(NewUserInfo info)
         {
+            Reach("registerNewUser");
             return MathRunServiceHost.Register(info);
         }
 
         public ResponseStatus authenticateUser(AuthenticationInfo info)
         {
+            Reach("authenticateUser");
             return MathRunServiceHost.Authenticate(info);
         }
 
@@ -65,6 +78,7 @@ namespace MathRunServerReference
 
         public TOPResponse processTOP(TOPRequest request)
         {
+            Reach("processTOP");
             return MathRunServiceHost.ProcessTOP(request);
         }
 
@@ -75,6 +89,7 @@ namespace MathRunServerReference
 
         public ResponseStatus processItem(ItemRequest request)
         {
+            Reach("processItem");
             return MathRunServiceHost.ProcessItem(request);
         }
 
@@ -90,6 +105,7 @@ namespace MathRunServerReference
 
         public ResponseStatus processAchievement(AchievementRequest request)
         {
+            Reach("processAchievement");
             return MathRunServiceHost.ProcessAchievement(request);
         }
 
@@ -105,6 +121,7 @@ namespace MathRunServerReference
 
         public NewsItem[] getNews(NewsRequest request)
         {
+            Reach("getNews");
             return MathRunServiceHost.GetNews(request);
         }
     }

@@ -108,6 +108,49 @@ namespace MathRun.Tests.Rules
             Assert.Equal("Best: 2", Game.Shown("Stats/Best"));
         }
 
+        [Fact]
+        public void AServerCallThatFailsIsNoLoginAndTakesNoBalanceButLosingThePlayersInfoIsNoFailure()
+        {
+            Server.TryRegister("ann", "Ann", "pw");
+            Server.LogOut();
+            // A login the server fails to answer logs nobody in.
+            MathRunService.TestFailing.Add("authenticateUser");
+            Server.TryLoginAsync("ann", "pw");
+            Do("wait 0.1");
+            Assert.False(Server.IsLoggedIn());
+
+            // A login or registration answered, the player's info then lost: still a success.
+            MathRunService.TestFailing[0] = "processTOP";
+            Assert.Equal(0, Server.TryLogin("ann", "pw"));
+            Server.LogOut();
+            Assert.Equal(0, Server.TryRegister("bob", "Bob", "pw"));
+            Server.LogOut();
+
+            // Balances that fail to load leave the device's as they are.
+            MathRunService.TestFailing[0] = "processItem";
+            Server.Login("ann", "pw");
+            Assert.Equal(5, StoreInventory.GetItemBalance(MathRunStoreAsset.SINGLE_CHARGE_POINT.ItemId));
+            Assert.Equal(100, StoreInventory.GetItemBalance(MathRunStoreAsset.BYTES_CURRENCY.ItemId));
+        }
+
+        [Fact]
+        public void EachItemUploadFinishesOnceAndEachFailedSocialLoginFailsOnce()
+        {
+            var finished = new System.Collections.Generic.List<string>();
+            ServerEvents.onResetItemBalanceFinished += (id, balance) => finished.Add(id + " " + balance);
+            // Registering uploads the items, each reported once with its own balance.
+            Server.TryRegister("ann", "Ann", "pw");
+            Assert.Contains(MathRunStoreAsset.FREEZE_SKILL.ItemId + " 5", finished);
+            Assert.Equal(System.Linq.Enumerable.ToList(System.Linq.Enumerable.Distinct(finished)), finished);
+
+            // A second refused sign-in reports one failure, not one for each attempt so far.
+            int failures = 0;
+            ServerEvents.OnLoginFailed += m => failures++;
+            Server.Login(MathRunServer.SocialNetworks.twitter);
+            Server.Login(MathRunServer.SocialNetworks.twitter);
+            Assert.Equal(2, failures);
+        }
+
         /// <summary>Answers that many rooms' equations, then none, to the game over.</summary>
         void RunTo(int answers)
         {
