@@ -12,14 +12,14 @@ public class BoundsChecker : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Recomputed in world space on every read. The center is shifted by the position, and the
-	/// extents, scaled by lossyScale, are passed as the size.
+	/// Recomputed in world space on every read. The center is moved with the transform, and the
+	/// size is scaled by lossyScale.
 	/// </summary>
 	public Bounds bounds
 	{
 		get 
 		{
-			return new Bounds(m_bounds.center + transform.position, Vector3.Scale(this.transform.lossyScale, m_bounds.extents));
+			return new Bounds(transform.TransformPoint(m_bounds.center), Vector3.Scale(this.transform.lossyScale, m_bounds.size));
 		}
 	}
 

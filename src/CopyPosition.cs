@@ -12,10 +12,10 @@ public class CopyPosition : MonoBehaviour {
 	{
 		if (m_target != null)
 		{
-			// The offset and scale difference are captured once and then held constant as the
-			// target moves and scales.
-			_baseOffset = m_target.position - transform.position;
-			_baseDirection = transform.forward;
+			// The offset and direction are captured once in the target's own frame, so they are
+			// kept as the target moves, turns and scales; the scale difference is held constant.
+			_baseOffset = -m_target.InverseTransformPoint(transform.position);
+			_baseDirection = m_target.InverseTransformDirection(transform.forward);
 
 			_baseScale = m_target.localScale-transform.localScale;
 		}

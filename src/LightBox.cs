@@ -23,10 +23,10 @@ public class LightBox : MonoBehaviour {
 	public Color LightColor { get { return m_lightColor; } }
 
 	/// <summary>
-	/// Only the centre moves with the transform; rotation is not applied to it.
+	/// The centre moves with the transform; the box is scaled but not rotated.
 	/// </summary>
 	public Bounds GetWorldBounds () {
-		return new Bounds (m_bounds.center + gameObject.transform.position, Vector3.Scale (gameObject.transform.lossyScale, m_bounds.extents));
+		return new Bounds (gameObject.transform.TransformPoint (m_bounds.center), Vector3.Scale (gameObject.transform.lossyScale, m_bounds.size));
 	}	
 
 	/// <summary>
@@ -45,7 +45,7 @@ public class LightBox : MonoBehaviour {
 
 			
 			if (lbe == null) {
-				return;
+				continue;
 
 			}
 

@@ -21,7 +21,8 @@ public class LightBoxesWorld : MonoBehaviour {
 	
 	void OnDisable () {
 		
-		world = null;
+		if (world == this)
+			world = null;
 	}
 	
 	

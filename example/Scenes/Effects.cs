@@ -82,15 +82,14 @@ namespace Example
             field.Add<SetInputFieldTexture>();
         }
 
-        /// <summary>A light box filling the room (its box 4 wide and high, the room's length long: the
-        /// bounds hold twice that, their extents give the size), full within 3 of its centre and fading
-        /// to black at the box's corners; the walls' colour drawn at random each time the room is used
-        /// and its door's light swinging.</summary>
+        /// <summary>A light box filling the room (its box 4 wide and high, the room's length long), full
+        /// within 3 of its centre and fading to black at the box's corners; the walls' colour drawn at
+        /// random each time the room is used and its door's light swinging.</summary>
         static void RoomEffects(Block room)
         {
             float length = room.transform.FindChild("Exit").localPosition.z;
             Obj("Light", room.transform, new Vector3(0, 2, length / 2)).Add<LightBox>("m_range", 3f, "m_lightColor", new Color(0.6f, 0.8f, 1f, 1f),
-                "m_bounds", new Bounds(Vector3.zero, new Vector3(8, 8, 2 * length)));
+                "m_bounds", new Bounds(Vector3.zero, new Vector3(4, 4, length)));
             room.transform.FindChild("Walls").gameObject.Add<MaterialRandomizer>("parameter", "_Color", "_minBrightness", 0.5f, "_maxBrightness", 1.5f);
             foreach (Door door in room.GetComponentsInChildren<Door>(true))
             {

@@ -21,7 +21,7 @@ namespace MathRun.Tests.Rules
             RulesKit.Set(light, "m_range", 5f);
             RulesKit.Set(light, "m_lightColor", color);
             // World extents (1, 1, 1): full colour at 5 from the centre, none at 1.73.
-            RulesKit.Set(light, "m_bounds", new Bounds(Vector3.zero, new Vector3(4, 4, 4)));
+            RulesKit.Set(light, "m_bounds", new Bounds(Vector3.zero, new Vector3(2, 2, 2)));
             return light;
         }
 
@@ -117,6 +117,30 @@ namespace MathRun.Tests.Rules
             Assert.False(checker.Intersects(far));
             checker.active = false;
             Assert.False(checker.Intersects(near));
+        }
+
+        [Fact]
+        public void BoundsAndFollowersTakeTheirPoseFromTheTransform()
+        {
+            RulesKit.Fresh();
+            // The checker's box 2 wide, 1 ahead of its centre, doubled: 4 wide, 2 ahead of (0, 0, 10).
+            BoundsChecker checker = new GameObject("Checker").AddComponent<BoundsChecker>();
+            RulesKit.Set(checker, "m_bounds", new Bounds(Vector3.forward, new Vector3(2, 2, 2)));
+            checker.transform.position = new Vector3(0, 0, 10);
+            checker.transform.localScale = new Vector3(2, 2, 2);
+            Assert.True(checker.Intersects(new Bounds(new Vector3(0, 0, 13.6f), Vector3.one)));
+
+            // A follower of a target turned and scaled from the start stays where it stands, facing its way.
+            Transform target = new GameObject("Player").transform;
+            target.rotation = Quaternion.Euler(0, 90, 0);
+            target.localScale = new Vector3(2, 2, 2);
+            GameObject view = new GameObject("Camera");
+            view.transform.position = new Vector3(0, 3, -6);
+            RulesKit.Set(view.AddComponent<CopyPosition>(), "m_target", target);
+            EngineHost.Step(0.1f);
+            EngineHost.Step(0.1f);
+            Assert.Equal(0f, Vector3.Distance(new Vector3(0, 3, -6), view.transform.position), 4);
+            Assert.Equal(0f, Vector3.Distance(Vector3.forward, view.transform.forward), 4);
         }
     }
 }
