@@ -53,8 +53,8 @@ public class World : MonoBehaviour {
     {
         for (int i = 0; i < timers.Count; i++)
         {
-            if (timers[i] == null)
-                timers.Remove(timers[i]);
+            if (timers[i] == null || timers[i].IsDone())
+                timers.RemoveAt(i--);
             else
                 Timers.TickTimer(timers[i]);
         }

@@ -46,7 +46,7 @@ namespace UnityEngine {
         }
 
         /// <summary>
-        /// Meant to remove one matching element.
+        /// Removes the first matching element; later matches are kept.
         /// </summary>
         public static T[] RemoveFromArray<T>(T[] array, T obj) {
             if (array == null)
@@ -54,7 +54,7 @@ namespace UnityEngine {
             T[] temp = array;
             int k = 0;
             for (int i = 0; i < temp.Length; i++) {
-                if (!temp[i].Equals(obj)) {
+                if (!temp[i].Equals(obj) || k < i) {
                     array[k] = temp[i];
                     k++;
                 } else if (array.Length == temp.Length) {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Linq;
 using System;
+using System.Globalization;
 
 namespace UnityEngine {
     public static class QuatarnionExtension {
@@ -33,10 +34,10 @@ namespace UnityEngine {
             string[] splitted = str.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
             Quaternion outputQuaternion = Quaternion.identity;
             // A part that fails to parse gives 0. Fewer than four parts throws.
-            outputQuaternion.x = float.TryParse(splitted[0], out outputQuaternion.x) ? outputQuaternion.x : 0;
-            outputQuaternion.y = float.TryParse(splitted[1], out outputQuaternion.y) ? outputQuaternion.y : 0;
-            outputQuaternion.z = float.TryParse(splitted[2], out outputQuaternion.z) ? outputQuaternion.z : 0;
-            outputQuaternion.w = float.TryParse(splitted[3], out outputQuaternion.w) ? outputQuaternion.w : 0;
+            outputQuaternion.x = float.TryParse(splitted[0], NumberStyles.Float, CultureInfo.InvariantCulture, out outputQuaternion.x) ? outputQuaternion.x : 0;
+            outputQuaternion.y = float.TryParse(splitted[1], NumberStyles.Float, CultureInfo.InvariantCulture, out outputQuaternion.y) ? outputQuaternion.y : 0;
+            outputQuaternion.z = float.TryParse(splitted[2], NumberStyles.Float, CultureInfo.InvariantCulture, out outputQuaternion.z) ? outputQuaternion.z : 0;
+            outputQuaternion.w = float.TryParse(splitted[3], NumberStyles.Float, CultureInfo.InvariantCulture, out outputQuaternion.w) ? outputQuaternion.w : 0;
             return outputQuaternion;
         }
     }

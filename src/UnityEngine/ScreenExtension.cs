@@ -25,10 +25,13 @@ namespace UnityEngine
             public static AspectRatio CalculateFromResoultion(int width, int height)
             {
                 int baseWidth = 720;
-                // Height scaled to a 720 width and rounded to tens; 1080x1920 gives 1280, GCD 80,
-                // so the result is 9:16.
-                int scaledHeight = MathfExtension.Round1(Mathf.RoundToInt((float)height / width * baseWidth), 1);
+                // The longer side scaled to a 720 shorter side and rounded to tens; 1080x1920 gives
+                // 1280, GCD 80, so the result is 9:16, and 1920x1080 gives 16:9.
+                bool landscape = width > height;
+                int scaledHeight = MathfExtension.Round1(Mathf.RoundToInt(landscape ? (float)width / height * baseWidth : (float)height / width * baseWidth), 1);
                 float divisor = MathfExtension.GCD(baseWidth, scaledHeight);
+                if (landscape)
+                    return new AspectRatio((int)(scaledHeight / divisor), (int)(baseWidth / divisor));
                 return new AspectRatio((int)(baseWidth / divisor), (int)(scaledHeight / divisor));
             }
         }

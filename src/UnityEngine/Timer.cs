@@ -62,9 +62,8 @@ namespace UnityEngine {
         }
 
         public void Tick() {
-            // Dividing by timeScale gives back unscaled time. At timeScale 0.5 and a delta of
-            // 0.01, this subtracts 0.02. At timeScale 0 it produces infinity or NaN.
-            this.timeLeft -= ingoreTimeScale ? Time.deltaTime / Time.timeScale : Time.deltaTime;
+            // Unscaled time ignores timeScale, so the countdown also runs at timeScale 0.
+            this.timeLeft -= ingoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
             if (onUpdateCallBack != null)
                 onUpdateCallBack();
             // The callback runs on every Tick once time is below zero, not only once. Callers have

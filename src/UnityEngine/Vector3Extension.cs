@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 namespace UnityEngine {
     public static class Vector3Extension {
@@ -32,11 +33,11 @@ namespace UnityEngine {
             // With fewer than three parts this throws. Parts that fail to parse stay at 0.
             string[] backedSplitted = backedStr.Split(',');
             Vector3 backedVector3 = new Vector3();
-            // The parse uses the current culture, so a comma decimal separator would clash with
-            // the split.
-            float.TryParse(backedSplitted[0], out backedVector3.x);
-            float.TryParse(backedSplitted[1], out backedVector3.y);
-            float.TryParse(backedSplitted[2], out backedVector3.z);
+            // The parse reads '.' as the decimal point whatever the device's culture, as commas
+            // split the values.
+            float.TryParse(backedSplitted[0], NumberStyles.Float, CultureInfo.InvariantCulture, out backedVector3.x);
+            float.TryParse(backedSplitted[1], NumberStyles.Float, CultureInfo.InvariantCulture, out backedVector3.y);
+            float.TryParse(backedSplitted[2], NumberStyles.Float, CultureInfo.InvariantCulture, out backedVector3.z);
             return backedVector3;
         }
 
