@@ -122,7 +122,7 @@ public class BlocksController : MonoBehaviour {
                 GetAndAttachBlockByID(blockId);
                 return;
             }
-        } while ( iteratorLimit++ < maxRandomIterCount && !blocksTypes [blockId].RandomSpawn );
+        } while ( iteratorLimit++ < maxRandomIterCount );
 
         GetAndAttachBlockByID(0);
         Debug.Log(gameObject.name + ": NO BLOCKS FIT NEEDED TYPE! " + blocksTypes [0].Name + " SPAWNED INSTEAD!");

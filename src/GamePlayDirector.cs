@@ -178,10 +178,10 @@ public class GamePlayDirector : MonoBehaviour
         {
             int answer = PlayerController.playerController.GetAnswer();
 
-            // An answer is judged only once it has as many digits as the correct one, e.g. answer
-            // 12 with 7 as the goal waits no further. Shorter input is ignored while typing
+            // An answer is judged once it has at least as many digits as the correct one, e.g.
+            // answer 12 with 7 as the goal waits no further. Shorter input is ignored while typing
             // continues.
-            if (Mathf.FloorToInt(Mathf.Log10(answer)) == Mathf.FloorToInt(Mathf.Log10(_equation.Answer)))
+            if (Mathf.FloorToInt(Mathf.Log10(answer)) >= Mathf.FloorToInt(Mathf.Log10(_equation.Answer)))
             {
                 if (answer == _equation.Answer)
                 {

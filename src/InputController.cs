@@ -105,12 +105,11 @@ public class InputController : MonoBehaviour
             onEscapeReleased();
         }
        
-        // Dividing by timeScale keeps hold time unscaled: deltaTime 0.01 at timeScale 0.5 adds
-        // 0.02.
+        // Unscaled time keeps the hold time counting even while the game is slowed or paused.
         if (mouseButton == true)
         {
             //we mouse down so we need to increment the timer
-            clickTimer += Time.deltaTime / Time.timeScale;
+            clickTimer += Time.unscaledDeltaTime;
         }
         else
         {

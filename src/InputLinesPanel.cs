@@ -838,12 +838,12 @@ public class InputLinesPanel : InputPanel
 		}
 
 		/// <summary>
-		/// True when the two discs overlap or touch. The test is centre distance &lt;= the sum of
-		/// the radii.
+		/// True when the two discs overlap or touch. The test is centre distance in the x-y plane
+		/// &lt;= the sum of the radii, so the pointer's depth offset does not count.
 		/// </summary>
 		public bool Intersects(Circle circle)
 		{
-			return Vector3.Distance(this.position, circle.position) - circle.radius <= this.radius;
+			return Vector2.Distance(this.position, circle.position) - circle.radius <= this.radius;
 		}
 
 		public Vector3 GetWorldPosition(Transform transform)

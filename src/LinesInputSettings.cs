@@ -272,12 +272,12 @@ public class LinesInputSettings : MonoBehaviour
     {
         // Subscribed in Start, so value changes before Start do not trigger SetUp.
         _onValuesChange += SetUp;
-        if(loadOnStart && !loadOnEnable)
+        if(loadOnStart)
         {
             Load();
         }
 
-        if(setupOnStart && !setUpOnEnable)
+        if(setupOnStart)
         {
             SetUp();
         }
@@ -306,8 +306,15 @@ public class LinesInputSettings : MonoBehaviour
         // A null resolver stops the reader from fetching external DTDs or entities.
         textReader.XmlResolver = null;
         
-        LinesInputSettingsInfo f = serializer.Deserialize(textReader) as LinesInputSettingsInfo;
-        textReader.Close();
+        LinesInputSettingsInfo f;
+        try
+        {
+            f = serializer.Deserialize(textReader) as LinesInputSettingsInfo;
+        }
+        finally
+        {
+            textReader.Close();
+        }
 
         // A null result leaves the current fields untouched, but onLoaded is still raised.
         if(f != null)

@@ -23,11 +23,9 @@ public class MenuController : MonoBehaviour {
 
     public void PlayGame()
     {
-		// A point is taken before the check, so a run starts only if energy is still left after
-		// paying.
-		EnergyPointsManager.energyManager.TakePoint();
-
+		// A run starts only if a point is left, and that point is taken to pay for it.
 		if (EnergyPointsManager.energyManager.Amount > 0) {
+			EnergyPointsManager.energyManager.TakePoint();
 			_animator.SetTrigger ("PlayGame");
 
 
@@ -52,10 +50,14 @@ public class MenuController : MonoBehaviour {
 
     public void Restart()
     {
-        // Unlike PlayGame, this restarts without checking the remaining energy.
-        EnergyPointsManager.energyManager.TakePoint();
+        // As in PlayGame, a restart needs a point left and takes it.
+        if (EnergyPointsManager.energyManager.Amount > 0) {
+            EnergyPointsManager.energyManager.TakePoint();
 
-        GamePlayDirector.gamePlayDirector.Restart();
+            GamePlayDirector.gamePlayDirector.Restart();
+        } else {
+            UIWindowsSystem.uiWindowsSystem.PopupBanner("CenterBanner", "Next energy charge in\n"+EnergyPointsManager.energyManager.EnergyUpdateTimeLeft,2);
+        }
     }
 
 

@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Turn room menu. Each entry into a room picks one hidden bonus direction.
+/// Turn room menu. Each entry into a room shows the values on the directions; the one showing 3
+/// holds the bonus.
 /// </summary>
 public class TurnRoomController : MonoBehaviour {
 
@@ -21,6 +22,7 @@ public class TurnRoomController : MonoBehaviour {
         for (int i = 0; i < randomNumbersTexts.Length; i++) {
             randomNumbersTexts[i].text = randomStrings[i];
         }
+        randomBounsDirection = (TurnBlock.TurnDirections)System.Array.IndexOf(randomStrings, "3");
     }
 
 
@@ -32,8 +34,12 @@ public class TurnRoomController : MonoBehaviour {
     }
 
     void OnTurnBlock(TurnBlock block) {
-        // The upper bound is exclusive, so this gives 0 to 2, matching TurnDirections.
-        randomBounsDirection = (TurnBlock.TurnDirections)UnityEngine.Random.Range(0, 3);
+        // The texts are in TurnDirections order, so the index of the one showing 3 is the bonus.
+        randomBounsDirection = (TurnBlock.TurnDirections)System.Array.FindIndex(randomNumbersTexts, t => t.text == "3");
+    }
+
+    void OnDestroy() {
+        TurnBlock.OnTurnBlock -= OnTurnBlock;
     }
 
     /// <summary>

@@ -48,5 +48,25 @@ namespace MathRun.Tests.Jobs
             Do("tap Play");
             Assert.Equal(10, EnergyPointsManager.energyManager.Amount);
         }
+
+        [Fact]
+        public void TheLastPointStartsAGameAndNoPointRestartsNone()
+        {
+            // The other menu controller, which the scene does not hold, on its own animator.
+            MenuController menu = new GameObject("Menu").AddComponent<Animator>().gameObject.AddComponent<MenuController>();
+            Do("wait 0.1");
+            EnergyPointsManager energy = EnergyPointsManager.energyManager;
+            PlayerPrefs.SetInt("Energy", 1);
+            energy.Load();
+            int blocks = BlocksController.blocksController.BlocksCount;
+            menu.PlayGame();
+            Assert.Equal(0, energy.Amount);
+            Assert.Equal(blocks + 1, BlocksController.blocksController.BlocksCount);
+
+            int played = GamePlayDirector.gamePlayDirector.PlayedGamesTotal;
+            menu.Restart();
+            Do("wait 3");
+            Assert.Equal(played, GamePlayDirector.gamePlayDirector.PlayedGamesTotal);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Math.Equations;
 using MultyLanguages;
 using UnityEngine;
@@ -61,6 +62,53 @@ namespace MathRun.Tests.Rules
                 Assert.Equal(quality, director.qualityScore);
                 Assert.Equal(score + 2, director.GetScore());
                 Assert.Equal(MultyLanguageSystem.GetLanguageItem("g_onScore" + ((int)c.level + 1)).text + " +<b>2</b>", banner.text);
+            }
+        }
+
+        [Fact]
+        public void StrokesTypeOnAGridAtDepthZero()
+        {
+            PlayAndSkipTutorial();
+            WaitUntil(() => Game.Shown("BottomBanner") != null);
+            Do("tap Freeze");
+            GamePlayDirector.gamePlayDirector.OverrideEquation(new Equation("?", 10000));
+            // The grid at depth zero, its dots in its plane; the pointer stays 10 in front.
+            InputLinesPanel grid = PlayerController.playerController.InputPanel;
+            grid.transform.position = new Vector3(grid.transform.position.x, grid.transform.position.y, 0f);
+            grid.SetGrid(new Bounds(Vector3.zero, new Vector3(3f, 3f, 3f)), 0.5f);
+            Game.Draw(Strokes.Digits[1]);
+            Assert.Equal("1", Game.Shown("GameScreen/Answer"));
+        }
+
+        [Fact]
+        public void RandomBlocksAreOfRandomTypesNeverTheLastOne()
+        {
+            // All types but the first spawn at random.
+            BlocksController blocks = BlocksController.blocksController;
+            foreach (BlocksController.BlockType type in blocks.AllBlocksTypes.Skip(1))
+                Example.Build.Set(type, "randomSpawn", true);
+            for (int i = 0, last = -1; i < 20; i++)
+            {
+                blocks.GetAndAttachRandomBlock();
+                int id = (int)Example.Build.Get(blocks, "lastBlockTypeId");
+                Assert.NotEqual(0, id);
+                Assert.NotEqual(last, id);
+                last = id;
+            }
+        }
+
+        [Fact]
+        public void TheTurnRoomsBonusIsTheDirectionShowingThree()
+        {
+            TurnRoomController turns = EngineHost.SceneObjects().Select(go => go.GetComponent<TurnRoomController>()).First(c => c != null);
+            Text[] numbers = (Text[])Example.Build.Get(turns, "randomNumbersTexts");
+            for (int entry = 0; entry < 10; entry++)
+            {
+                // A turn room is entered, then the turn screen shows.
+                TurnBlock.OnTurnBlock(null);
+                turns.gameObject.SetActive(true);
+                Assert.Equal("3", numbers[(int)Example.Build.Get(turns, "randomBounsDirection")].text);
+                turns.gameObject.SetActive(false);
             }
         }
     }

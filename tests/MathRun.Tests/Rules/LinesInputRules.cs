@@ -43,5 +43,35 @@ namespace MathRun.Tests.Rules
             Assert.Equal(1f, settings.centerX, 4);
             Assert.Equal(2f, settings.centerY, 4);
         }
+
+        [Fact]
+        public void AHoldIsTimedWhileTheGameIsPaused()
+        {
+            RulesKit.Fresh();
+            new GameObject("InputController").AddComponent<InputController>();
+            Time.timeScale = 0f;
+            EngineHost.SetMouse(Vector3.zero, true);
+            EngineHost.Step(0.5f);
+            EngineHost.Step(0.5f);
+            Assert.Equal(1f, InputController.ClickTimer, 3);
+        }
+
+        [Fact]
+        public void BothLoadFlagsSetStillLoadTheSavedGrid()
+        {
+            RulesKit.Fresh();
+            LinesInputSettings saved = Settings();
+            saved.SetCenterX(1f);
+            saved.SetUp();
+            saved.Save();
+
+            LinesInputSettings settings = RulesKit.Inactive<LinesInputSettings>("LinesInputSettings");
+            settings._linesInput = saved._linesInput;
+            RulesKit.Set(settings, "loadOnEnable", true);
+            RulesKit.Set(settings, "loadOnStart", true);
+            settings.gameObject.SetActive(true);
+            EngineHost.Step(0.02f);
+            Assert.Equal(1f, settings.centerX, 4);
+        }
     }
 }
