@@ -55,8 +55,6 @@ public class MenuController : MonoBehaviour {
             EnergyPointsManager.energyManager.TakePoint();
 
             GamePlayDirector.gamePlayDirector.Restart();
-        } else {
-            UIWindowsSystem.uiWindowsSystem.PopupBanner("CenterBanner", "Next energy charge in\n"+EnergyPointsManager.energyManager.EnergyUpdateTimeLeft,2);
         }
     }
 
