@@ -6,9 +6,13 @@ public class FreezeTimerText : Text
     protected override void Start()
     {
         base.Start();
-        // Subscribes to a static event and never unsubscribes, so the handler outlives this
-        // component.
         FreezeSkill.OnTimerTick += OnFreezeTimerTick;
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        FreezeSkill.OnTimerTick -= OnFreezeTimerTick;
     }
 
     void OnFreezeTimerTick(float time)

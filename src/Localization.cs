@@ -175,9 +175,10 @@ public class Localization : MonoBehaviour, IGettableProperties {
 
     public static Font GetFont(string fontName)
     {
-        // Index 0 uses the unsuffixed font; any other language needs a "<font>_<language>" entry
-        // or the lookup throws.
-        return localization.fonts[localization.current_language == 0 ? fontName : fontName + "_" + MultyLanguages.MultyLanguageSystem.languages[localization.current_language]];
+        // Index 0 uses the unsuffixed font; any other language uses its "<font>_<language>" entry,
+        // or the unsuffixed font when it has none.
+        Font font;
+        return localization.fonts.TryGetValue(localization.current_language == 0 ? fontName : fontName + "_" + MultyLanguages.MultyLanguageSystem.languages[localization.current_language], out font) ? font : localization.fonts[fontName];
     }
 
 }

@@ -42,13 +42,13 @@ public class UIAnimator : UIWindow {
             SetFromClipFrame(currentUIClip.keyFrames[_currentKeyFrame]);
             _currentKeyFrame++;
         }
-        // An exact match on the current frame snaps to that key instead of interpolating.
-        if (currentUIClip.GetKey(frame) != null && _currentKeyFrame < currentUIClip.keyFrames.Count) {
+        // An exact match on a new frame snaps to that key instead of interpolating.
+        if (frame != _lastFrame && currentUIClip.GetKey(frame) != null && _currentKeyFrame < currentUIClip.keyFrames.Count) {
             SetFromClipFrame(currentUIClip.GetKey(frame));
             _currentKeyFrame++;
-        } else if (frame > 0 && frame < currentUIClip.length) {
-            // From the last key applied (so at least one must have been) to the next one, the
-            // index clamped to the last key.
+        } else if (frame > 0 && frame < currentUIClip.length && _currentKeyFrame > 0) {
+            // From the last key applied, once one has been, to the next one, the index clamped to
+            // the last key.
             InterpolateFromClip(currentUIClip.keyFrames[_currentKeyFrame - 1], currentUIClip.keyFrames[_currentKeyFrame >= currentUIClip.keyFrames.Count ? currentUIClip.keyFrames.Count - 1 : _currentKeyFrame], frame);
         }
         // Every counter resets together, so any mode restarts from frame 0.

@@ -117,9 +117,8 @@ public class UIBanner : UIWindow, IPopable, IPositionable, IScalable, ITextable
 
     void UpdatePopup () {
         if (_popupTimeLeft > 0f) {
-            // Divides by timeScale so the slide keeps real-time pace when the game is slowed; a
-            // timeScale of 0 yields infinity.
-            _popupTimeLeft -= Time.deltaTime / Time.timeScale;
+            // Unscaled time, so the slide keeps real-time pace when the game is slowed or paused.
+            _popupTimeLeft -= Time.unscaledDeltaTime;
             // p runs from 0 to 1 as the remaining time falls to 0; the thresholds push it past 1
             // so the final step lands fully at the target.
             var p = Mathf.InverseLerp (m_popupDuration, 0, _popupTimeLeft);

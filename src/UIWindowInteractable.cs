@@ -24,6 +24,11 @@ public class UIWindowInteractable : UIWindow, IClickable {
         base.Start ();
     }
 
+    private void OnDestroy () {
+        if(closeOnExitButton)
+            InputController.onEscapePressed -= this.Close;
+    }
+
     public void OnClick () {
         Close ();
         if (onCick != null) {

@@ -33,5 +33,14 @@ namespace MathRun.Tests.Jobs
             Assert.Equal("5", Game.Shown("Freeze/Amount"));
             Assert.Equal("4", Game.Shown("Skip/Amount"));
         }
+
+        [Fact]
+        public void TheFreezeTimerLetsGoOfAGoneText()
+        {
+            PlayAndSkipTutorial();
+            UnityEngine.Object.Destroy(System.Linq.Enumerable.First(UnityEngine.EngineHost.SceneObjects(), go => go.name == "FreezeTimer"));
+            Do("wait 0.1");
+            Assert.DoesNotContain(FreezeSkill.OnTimerTick.GetInvocationList(), d => d.Target is UnityEngine.Object o && o == null);
+        }
     }
 }

@@ -38,5 +38,22 @@ namespace MathRun.Tests.Jobs
             Do("wait 0.4");
             Assert.Null(Game.Shown("TopBanner"));
         }
+
+        [Fact]
+        public void ABannerSlidesInWhilePausedAndEscapeLetsGoOfAGoneWindow()
+        {
+            // Paused, a banner still slides fully in.
+            Time.timeScale = 0f;
+            UIWindowsSystem.uiWindowsSystem.PopupBanner("CenterBanner", "Paused", -1);
+            Do("wait 1");
+            Assert.Equal(1f, UIWindowsSystem.uiWindowsSystem.GetBanner("CenterBanner").GetComponent<CanvasGroup>().alpha);
+            Time.timeScale = 1f;
+
+            // Escape no longer holds a window destroyed while open.
+            UIWindowsSystem.uiWindowsSystem.ShowMessageWindow("CenterMessageWindow", "Bye", null, null);
+            Object.Destroy(UIWindowsSystem.uiWindowsSystem.GetWindow("CenterMessageWindow").gameObject);
+            Do("wait 0.1");
+            Assert.DoesNotContain(InputController.onEscapePressed.GetInvocationList(), d => d.Target is Object o && o == null);
+        }
     }
 }

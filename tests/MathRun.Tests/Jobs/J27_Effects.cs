@@ -109,5 +109,26 @@ namespace MathRun.Tests.Jobs
             WaitUntil(() => Menu == "GameOver");
             Assert.Equal(new Color(1f, 0f, 0f, 1f), Find("Body").GetComponent<MeshRenderer>().material.GetColor("_EmissionColor"));
         }
+
+        [Fact]
+        public void TheLogoClipEasesOffItsMiddleKeyAt60FramesASecondAndAClipStartingLateWaitsForItsKey()
+        {
+            // Two ticks a clip frame: past the middle key (1.1) the logo eases back towards 1.
+            UIAnimator animator = Find("Logo").GetComponent<UIAnimator>();
+            animator.ResetCountDown();
+            for (int tick = 0; tick < 33; tick++)
+                EngineHost.Step(1f / 60f);
+            Assert.InRange(animator.transform.localScale.x, 1.08f, 1.099f);
+
+            // A clip whose one key is at frame 10 holds still until then, and nothing throws.
+            int thrown = 0;
+            Application.logMessageReceived += (text, trace, type) => thrown += type == LogType.Exception ? 1 : 0;
+            animator.currentUIClip = new UIAnimation(30, 30);
+            animator.currentUIClip.AddKey(new AnimationKey(10, Vector3.zero, Quaternion.identity, new Vector3(2f, 2f, 1f), Color.white));
+            animator.ResetCountDown();
+            Game.Wait(0.5f);
+            Assert.Equal(0, thrown);
+            Assert.Equal(2f, animator.transform.localScale.x);
+        }
     }
 }

@@ -1,4 +1,6 @@
+using Example;
 using MultyLanguages;
+using UnityEngine;
 using Xunit;
 
 namespace MathRun.Tests.Rules
@@ -19,6 +21,19 @@ namespace MathRun.Tests.Rules
             // An unknown name leaves the language as it is.
             MultyLanguageSystem.SetLanguage("Klingon");
             Assert.Equal(2, MultyLanguageSystem.GetCurrentLanguageId());
+        }
+
+        [Fact]
+        public void AFontWithNoFontOfItsOwnForTheLanguageStaysItself()
+        {
+            RulesKit.Fresh();
+            Font main = new Font { name = "Main" };
+            GameObject localization = new GameObject("Localization");
+            localization.SetActive(false);
+            localization.Add<Localization>("languageFonts", new object[] { new object[] { "_originFont", main, "_fallbackFonts", new object[0] } });
+            localization.SetActive(true);
+            Localization.SetLanguage("Russian");
+            Assert.Same(main, Localization.GetFont("Main"));
         }
     }
 }
