@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class UGUIElementPro : MonoBehaviour {
     /// <summary>
-    /// Flips the object between active and inactive, reading its state in the hierarchy.
+    /// Flips the object between active and inactive, reading its own state.
     /// </summary>
     public void SetActivity() {
-        if (gameObject.activeInHierarchy) {
+        if (gameObject.activeSelf) {
             gameObject.SetActive(false);
         }
         else {

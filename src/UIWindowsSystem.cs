@@ -59,9 +59,9 @@ public class UIWindowsSystem : MonoBehaviour {
     private List<Timer> timers = new List<Timer>();
     private void Update () {
        for(int i = 0; i < timers.Count; i++){
-           // Removing while indexing forward skips the next element for one frame.
+           // The index steps back after a removal, so the next timer still ticks this frame.
            if(timers[i] == null)
-                timers.Remove(timers[i]);
+                timers.RemoveAt(i--);
             else
                 Timers.TickTimer(timers[i]);
        }
