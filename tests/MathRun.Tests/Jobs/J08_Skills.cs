@@ -44,5 +44,14 @@ namespace MathRun.Tests.Jobs
             Do("wait 0.1");
             Assert.Equal("4", Game.Shown("Freeze/Count"));
         }
+
+        [Fact]
+        public void TheFreezeTimerLetsGoOfAGoneText()
+        {
+            PlayAndSkipTutorial();
+            UnityEngine.Object.Destroy(System.Linq.Enumerable.First(UnityEngine.EngineHost.SceneObjects(), go => go.name == "FreezeTimer"));
+            Do("wait 0.1");
+            Assert.DoesNotContain(FreezeSkill.OnTimerTick.GetInvocationList(), d => d.Target is UnityEngine.Object o && o == null);
+        }
     }
 }
