@@ -52,11 +52,11 @@ public class EnergyBar : MonoBehaviour {
 
 	IEnumerator _fillBar()
 	{
-		// The step is divided by timeScale so the bar still fills when the game is slowed. The
-		// loop stops within 0.01 and then snaps to the target.
+		// The step takes unscaled time so the bar still fills when the game is slowed or paused.
+		// The loop stops within 0.01 and then snaps to the target.
 		while (Vector3.Distance(m_Bar.transform.localScale, _fillnessScale)> 0.01f)
 		{
-			m_Bar.transform.localScale = Vector3.Lerp(m_Bar.transform.localScale, _fillnessScale, Time.deltaTime/Time.timeScale / _fillTime);
+			m_Bar.transform.localScale = Vector3.Lerp(m_Bar.transform.localScale, _fillnessScale, Time.unscaledDeltaTime / _fillTime);
 			yield return new WaitForEndOfFrame();
 		}
 		m_Bar.transform.localScale = _fillnessScale;

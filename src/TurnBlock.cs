@@ -93,7 +93,7 @@ public class TurnBlock : Block {
 
 
     /// <summary>
-    /// Uses unscaled time, so the move still runs while the game is slowed. Rotation finishes
+    /// Uses unscaled time, so the move still runs while the game is slowed or paused. Rotation finishes
     /// _turnRotateSpeed times faster than the move. At speed 0.5 the move takes about 2 seconds.
     /// </summary>
     IEnumerator _translateToTarget(Transform target) {
@@ -103,7 +103,7 @@ public class TurnBlock : Block {
         float t = 0;
 
         while (t < 1) {
-            t += Time.deltaTime / Time.timeScale * _turnMoveSpeed;
+            t += Time.unscaledDeltaTime * _turnMoveSpeed;
             player.position = Vector3.Lerp(startPos, target.position, t);
             player.forward = Vector3.Lerp(startDir, target.forward, t * _turnRotateSpeed);
             yield return new WaitForEndOfFrame();
